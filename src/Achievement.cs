@@ -32,8 +32,10 @@ public class Achievement : MonoBehaviour {
 	public void GetNewAchievement(int ID){
 		if(!PlayerPrefs .HasKey (Key+ID .ToString())){
 			PlayerPrefs .SetInt (Key+ID .ToString(),0);
+			bool queued =showing ;
 			ShowAchievement(ID);
-			StartCoroutine(AchievementWait());
+			if(!queued)
+				StartCoroutine(AchievementWait());
 		}
 		// Runs on every call in these ranges, even for an ID already unlocked. Owning all of 61 to
 		// 64 unlocks 65, and owning all of 66 to 69 unlocks 70. The recursive call shows that
@@ -122,11 +124,10 @@ public class Achievement : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Money tiers use the AchMoney counter here, while the progress display uses the current money
-	/// from AF.MC.
+	/// Money tiers use the money held, as the progress display does.
 	/// </summary>
 	public void SetStatMoney(int Value ){
-		int Newvalue =PlayerPrefs .GetInt ("AchMoney")+ Value ;
+		int Newvalue = Value ;
 		PlayerPrefs .SetInt ("AchMoney",Newvalue );
 		if (Newvalue >=10000)
 			AF.MC.UnlockAchievement(0);

@@ -676,7 +676,7 @@ public partial class AdvantureControl : MonoBehaviour {
 				for (int g = 0; g < 6; g++) {
 					if (g != EnemyMagic - 1) {//相手の属性は無視
 						Provider.MDEFmin [EnemyMagic - 1] += Provider.MDEFmin [g];
-						Provider.MDEFmax [EnemyMagic - 1] += Provider.MDEFmin [g];
+						Provider.MDEFmax [EnemyMagic - 1] += Provider.MDEFmax [g];
 					}
 				}
 				yield return StartCoroutine (ShowText (Provider.Name + AF.MC.GetString (147) + AF.MC.GetString (4 + EnemyMagic)));//は、の進化種になった！

@@ -556,7 +556,7 @@ public partial class AdvantureControl : MonoBehaviour
                     int a = Random.Range(0, 100);
                     if (a < dr2[2]*(Mystuff.Attribute[4] / 500 + 1)) {
                         idd.Add(int.Parse(AdvantureData[15]));
-                        AF.User.Advanture[AdvID][4] = (int.Parse(AF.User.Advanture[AdvID][4]) + 1).ToString();
+                        AF.User.Advanture[AdvID][6] = (int.Parse(AF.User.Advanture[AdvID][6]) + 1).ToString();
                     }
                     else if (a < (dr2[2] + dr2[1])*(Mystuff.Attribute[4] / 500 + 1)) {
                         idd.Add(int.Parse(AdvantureData[14]));
@@ -564,7 +564,7 @@ public partial class AdvantureControl : MonoBehaviour
                     }
                     else {
                         idd.Add(int.Parse(AdvantureData[13]));
-                        AF.User.Advanture[AdvID][6] = (int.Parse(AF.User.Advanture[AdvID][6]) + 1).ToString();
+                        AF.User.Advanture[AdvID][4] = (int.Parse(AF.User.Advanture[AdvID][4]) + 1).ToString();
                     }
                 }
                 break;
@@ -608,14 +608,14 @@ public partial class AdvantureControl : MonoBehaviour
     /// <summary>
     /// Rolls a food outcome. A ConditionRate below GoodCoditionRate picks a status from 12 to 22,
     /// otherwise one from 0 to 11, and any status below 12 takes the bad-food path. With the
-    /// default 5 and 5, each side is 50%. StuffID 2 makes the range 0 to 6, giving 5 of 7 good, and
+    /// default 5 and 5, each side is 50%. StuffID 2 makes the range 0 to 6, giving 2 of 7 good, and
     /// skill 264 removes the bad side entirely.
     /// </summary>
     private IEnumerator PutFoodAffectToStuff() {
         int GoodCoditionRate = 5;
         int BadCoditionRate = 5;
         if (Mystuff.StuffID == 2)//(git 2:慾望)比較容易吃壞肚子
-            BadCoditionRate = 2;
+            GoodCoditionRate = 2;
         if (Mystuff.skills.Contains(264))//高超料理
             BadCoditionRate = 0;
         int ConditionRate = Random.Range(0, GoodCoditionRate + BadCoditionRate);

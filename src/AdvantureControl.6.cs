@@ -236,14 +236,13 @@ public partial class AdvantureControl : MonoBehaviour
                             totaldamage += AF.fomula.DamageCalculate(attacker, defender, critical, false);
                         }
                         // The attacker's HP is tested after damage is computed but before it is
-                        // dealt. With autorevive, CheckSkill269 is called with Mystuff and Stuff
-                        // whichever side is attacking. The second test ends the coroutine if HP is
+                        // dealt. With autorevive, CheckSkill269 revives the attacker. The second test ends the coroutine if HP is
                         // still zero or below.
                         if (attacker.HP <= 0)
                         {
                             if (attacker.skills.Contains((int)AF.SkillList.autorevive))
                             {
-                                yield return StartCoroutine(CheckSkill269(Mystuff, Stuff));
+                                yield return StartCoroutine(CheckSkill269(attacker, attackergo));
                             }
                             else
                             {

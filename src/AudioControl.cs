@@ -98,7 +98,7 @@ public void ResetAdvantureAudio(){
 			return;
 		}
 		if (boss >0){
-			if ( AdvAudioChoice ==4)
+			if ( AdvAudioChoice ==2)
 				return;
 			SetAudio("AdvBoss");
 			return;

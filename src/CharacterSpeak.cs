@@ -281,6 +281,7 @@ public class CharacterSpeak : MonoBehaviour
 		}
 		Vector2 v = g.GetComponent<RectTransform>().sizeDelta;
 		v.Set (g.GetComponent<LineLocator> ().Text.GetComponent<RectTransform> ().sizeDelta.x, 20);
+		g.GetComponent<RectTransform>().sizeDelta = v;
 		// The trailing space counts like a letter, so it can also trigger a line break.
 		TextAdd (" ");
 		g.transform.FindChild ("End").gameObject.SetActive(true);

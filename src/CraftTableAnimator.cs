@@ -44,9 +44,9 @@ public class CraftTableAnimator : MonoBehaviour
         int gearID = GetComponent<CraftControl>().GearID;
         for (int i = 0; i < 3; i++)
         {
-            // Columns 17, 19 and 21 hold the ingredient gear IDs, and a null column skips that
+            // Columns 17, 19 and 21 hold the ingredient gear IDs, and an empty column skips that
             // slot.
-            if (AF.Sys.Gear[gearID][17 + i * 2] != null)
+            if (!string.IsNullOrEmpty(AF.Sys.Gear[gearID][17 + i * 2]))
             {
                 _CA.Animate_start(1f, "front");
                 yield return new WaitForSeconds(1f);

@@ -771,14 +771,14 @@ public class CraftUIControl : MonoBehaviour
 						CanHit = true;
 					}
 				}
-				if(AF.User.Advanture[32 + AdvCode] != null && Chioce == 3)
-				{
-					if(AF.User.Advanture[32 + AdvCode][0] == 0.ToString())
-					{
-						CanHit = true;
-					}
-				}
 			}			
+			if(AF.User.Advanture[32 + AdvCode] != null && Chioce == 3)
+			{
+				if(AF.User.Advanture[32 + AdvCode][0] == 0.ToString())
+				{
+					CanHit = true;
+				}
+			}
 		}
 		if(CanHit)
 		{

@@ -792,7 +792,7 @@ public class MainControl : MonoBehaviour
         int mr = 0;
         try
         {
-            mr = Material[UnityEngine.Random.Range(0, Material.Count - 1)];
+            mr = Material[UnityEngine.Random.Range(0, Material.Count)];
         }
         catch { mr = 351; }
         DateTime now = DateTime.Now;
@@ -879,7 +879,7 @@ public class MainControl : MonoBehaviour
         int mr = 0;
         try
         {
-            mr = Material[UnityEngine.Random.Range(0, Material.Count - 1)];
+            mr = Material[UnityEngine.Random.Range(0, Material.Count)];
         }
         catch { mr = 351; }
         DateTime now = DateTime.Now;

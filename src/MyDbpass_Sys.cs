@@ -61,7 +61,6 @@ public class MyDbpass_Sys : MonoBehaviour
             // A duplicate ID overwrites the row stored earlier.
             Gear[int.Parse(name[0].ToString())] = t;
         }
-        if (Gear[205] != null) Gear = null;
     }
 
     public int ReadInt(string TableName, string ColumeName, int IDnumber)

@@ -43,6 +43,7 @@ public class TutorUI : MonoBehaviour {
 			// "<color=red>a</color><color=red>b</color>".
 			if(text[j]=='<' && text[j+1]!='/'){
 				colorButton=true;
+				buttonEnd=false;
 				colorText=null;
 				colorText+=text[j];
 				colorText2=null;

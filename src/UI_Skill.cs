@@ -100,9 +100,8 @@ public class UI_Skill : MonoBehaviour
             {
                 if (Set[i])
                 {
-                    // The fifth visible enemy tab takes its label from string 350 instead of 35 +
-                    // i; with only five categories, Place reaches 4 only when all five are marked.
-                    if (Place == 4)
+                    // The level-4 category takes its label from string 350 instead of 35 + i.
+                    if (i == 4)
                     {
                         Buttons[Place + 5].SetActive(true);
                         Buttons[Place + 5].GetComponentInChildren<Text>().text = AF.MC.GetString(350);

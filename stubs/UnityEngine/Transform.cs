@@ -1,0 +1,105 @@
+// Stands in for Unity's Transform and RectTransform: a plain 2D-minded hierarchy (rotation does not move children).
+using System.Collections;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public class Transform : Component, IEnumerable
+    {
+        internal readonly List<Transform> children = new List<Transform>();
+        Transform _parent;
+
+        public Vector3 localPosition = Vector3.zero;
+        public Vector3 localScale = Vector3.one;
+        public Quaternion localRotation = Quaternion.identity;
+
+        internal Transform() { }
+
+        public Vector3 position
+        {
+            get { return _parent == null ? localPosition : _parent.position + Vector3.Scale(_parent.lossyScale, localPosition); }
+            set { localPosition = _parent == null ? value : Divide(value - _parent.position, _parent.lossyScale); }
+        }
+
+        public Vector3 lossyScale
+        {
+            get { return _parent == null ? localScale : Vector3.Scale(_parent.lossyScale, localScale); }
+        }
+
+        public Quaternion rotation
+        {
+            get { return _parent == null ? localRotation : _parent.rotation * localRotation; }
+            set { localRotation = _parent == null ? value : Quaternion.Inverse(_parent.rotation) * value; }
+        }
+
+        public Vector3 eulerAngles
+        {
+            get { return rotation.eulerAngles; }
+            set { rotation = Quaternion.Euler(value.x, value.y, value.z); }
+        }
+
+        public Transform parent
+        {
+            get { return _parent; }
+            set { SetParent(value); }
+        }
+
+        public void SetParent(Transform p)
+        {
+            if (ReferenceEquals(p, _parent)) return;
+            Vector3 pos = position, scale = lossyScale;
+            Quaternion rot = rotation;
+            AttachTo(p);
+            position = pos;
+            rotation = rot;
+            localScale = _parent == null ? scale : Divide(scale, _parent.lossyScale);
+            Engine.Sync(Engine.BehavioursUnder(gameObject));
+        }
+
+        // Changes the parent without keeping the world values and without messages.
+        internal void AttachTo(Transform p)
+        {
+            if (_parent != null) _parent.children.Remove(this);
+            _parent = p;
+            if (p != null) p.children.Add(this);
+        }
+
+        static Vector3 Divide(Vector3 v, Vector3 s)
+        {
+            return new Vector3(s.x == 0 ? v.x : v.x / s.x, s.y == 0 ? v.y : v.y / s.y, s.z == 0 ? v.z : v.z / s.z);
+        }
+
+        public int childCount { get { return children.Count; } }
+        public Transform GetChild(int index) { return children[index]; }
+
+        public Transform Find(string name)
+        {
+            Transform t = this;
+            foreach (var part in name.Split('/'))
+            {
+                Transform next = null;
+                foreach (var c in t.children)
+                    if (c.gameObject.name == part) { next = c; break; }
+                if (next == null) return null;
+                t = next;
+            }
+            return t;
+        }
+
+        public Transform FindChild(string name) { return Find(name); }
+
+        public void Translate(float x, float y, float z) { position += new Vector3(x, y, z); }
+
+        public void Rotate(float xAngle, float yAngle, float zAngle)
+        {
+            localRotation = localRotation * Quaternion.Euler(xAngle, yAngle, zAngle);
+        }
+
+        public IEnumerator GetEnumerator() { return new List<Transform>(children).GetEnumerator(); }
+    }
+
+    public sealed class RectTransform : Transform
+    {
+        public Vector2 sizeDelta = new Vector2(100, 100);
+    }
+}
