@@ -9,9 +9,13 @@ namespace UnityEngine
         internal readonly List<Transform> children = new List<Transform>();
         Transform _parent;
 
-        public Vector3 localPosition = Vector3.zero;
-        public Vector3 localScale = Vector3.one;
-        public Quaternion localRotation = Quaternion.identity;
+        Vector3 m_LocalPosition = Vector3.zero;
+        Vector3 m_LocalScale = Vector3.one;
+        Quaternion m_LocalRotation = Quaternion.identity;
+
+        public Vector3 localPosition { get { return m_LocalPosition; } set { m_LocalPosition = value; } }
+        public Vector3 localScale { get { return m_LocalScale; } set { m_LocalScale = value; } }
+        public Quaternion localRotation { get { return m_LocalRotation; } set { m_LocalRotation = value; } }
 
         internal Transform() { }
 
@@ -30,12 +34,6 @@ namespace UnityEngine
         {
             get { return _parent == null ? localRotation : _parent.rotation * localRotation; }
             set { localRotation = _parent == null ? value : Quaternion.Inverse(_parent.rotation) * value; }
-        }
-
-        public Vector3 eulerAngles
-        {
-            get { return rotation.eulerAngles; }
-            set { rotation = Quaternion.Euler(value.x, value.y, value.z); }
         }
 
         public Transform parent
@@ -100,6 +98,8 @@ namespace UnityEngine
 
     public sealed class RectTransform : Transform
     {
-        public Vector2 sizeDelta = new Vector2(100, 100);
+        Vector2 m_SizeDelta = new Vector2(100, 100);
+
+        public Vector2 sizeDelta { get { return m_SizeDelta; } set { m_SizeDelta = value; } }
     }
 }
