@@ -77,6 +77,24 @@ public class AF : MonoBehaviour
 	public static int[] MineDropRate = new int[] {100,20,5}; 
 	public static int[] ChestDropRate = new int[] {100,20,5}; 
 
+	/// <summary>
+	/// Ids of the melee skills (below SkillCode[1]) and of autorevive. 16 and 17 are the flee
+	/// skills; FireWeapon to FireWeaponOil take Partical_Advanture[id - 7], 1 to 7.
+	/// </summary>
+	public enum SkillList {
+		fullforcestrike = 0, defenceforcestrike = 1, powerimpale = 2,
+		focusingstrike = 3, escalatingstrick = 4,
+		ThunderWeaponWater = 5, wind_soil_cilc = 6, water_fire_cilc = 7,
+		FireWeapon = 8, IceWeapon = 9, ThunderWeapon = 10, SoilWeapon = 11, LightWeapon = 12, DarkWeaponn = 13, FireWeaponOil = 14,
+		win_gangK = 15, win_darkB = 18, win_airM = 19,
+		kai = 20, kai2 = 21, kai3 = 22, kai4 = 23,
+		Redemption = 24, black_hole = 25, earth_Last_Stand = 26,
+		thunder_strick = 27, Critical_Hit = 28,
+		Bow_volley = 29, Duplicate_volley = 30, Arrow_Rain = 31,
+		starlight = 32, moon_jumping_cut = 33, sun_sweep = 34, combat_palm = 35,
+		autorevive = 269
+	}
+
 
 	void OnEnable(){
 	

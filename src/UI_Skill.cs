@@ -402,6 +402,12 @@ public class UI_Skill : MonoBehaviour
         AF.MC.ResetCraftTables();
         Close();
     }
+    public void OpenBook()
+    {
+        gameObject.SetActive(true);
+        enemy = true;
+        Reset();
+    }
     /// <summary>
     /// In enemy mode this also hides AF.UI_s.Book_new; OnDisable repeats that, so the same happens
     /// when the panel is disabled some other way.

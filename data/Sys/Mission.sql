@@ -1,0 +1,35 @@
+-- Missions, read by position: people = stuff id of the client, title and detail by language, required,
+-- event = the story event that pays it (NULL = none), mission = missions it opens, mission_bond =
+-- missions it marks done, reward. Lists are joined by @ (see MainControl.ReceiveMissionReword).
+CREATE TABLE Mission (
+  ID INTEGER PRIMARY KEY,
+  people INTEGER,
+  title_en TEXT,
+  title_cn TEXT DEFAULT '',
+  title_tw TEXT DEFAULT '',
+  title_jp TEXT DEFAULT '',
+  detail_en TEXT,
+  detail_cn TEXT DEFAULT '',
+  detail_tw TEXT DEFAULT '',
+  detail_jp TEXT DEFAULT '',
+  required TEXT,
+  event INTEGER,
+  mission TEXT,
+  mission_bond TEXT,
+  reward TEXT);
+INSERT INTO Mission (ID, people, title_en, detail_en, required, event, mission, mission_bond, reward) VALUES
+(0, 1, 'A new start', 'Your old friend has found you a shop. Time to open the doors!', 'Z', 0, 'M1', '', 'C1000'),
+(1, 100, 'First order', 'I need a Short Bow for hunting. Show it to me when it is ready.', 'W401@N1', NULL, 'M2@M3', '', 'C300@S3'),
+(2, 1, 'Slime trouble', 'Slimes are getting into the cellars. Bring three Slime Jelly as proof they are gone.', 'G763@N3', NULL, 'M4@M5', '', 'C500@A1'),
+(3, 101, 'A blade for the guard', 'The town guard needs a Copper Sword.', 'W301@N1', NULL, 'M6@M7', 'M11', 'C400@R303'),
+(4, 2, 'Burning arrows', 'Gwen wants a Short Bow enchanted with fire for practice.', 'W401@N1@M1', NULL, 'M8', '', 'C900@I'),
+(5, 102, 'The big slime', 'A Giant Slime blocks the road to the meadow. Defeat it!', 'K7', NULL, 'M9', '', 'C1200@A4'),
+(6, 103, 'Ore for the mill', 'Bring five Iron Ore for the mill wheels.', 'G750@N5', NULL, 'M10', '', 'C600@R352@R503'),
+(7, 104, 'Sharp and strong', 'Two Iron Swords with at least 25 ATK, please.', 'W302@N2@A25', NULL, '', '', 'C1500@D1@R453'),
+(8, 105, 'A helping hand', 'Pay 2000 G toward the new bridge, and my niece will come and work for you.', 'C2000', NULL, '', '', 'S4@G783^2'),
+(9, 106, 'Wolf at the door', 'The Alpha Wolf scares my sheep. Drive it off.', 'K8', NULL, 'M17', '', 'C1500@G760^3'),
+(10, 1, 'The finest staff', 'Make a Sage Staff to show the whole town what your shop can do.', 'W453@N1', NULL, '', '', 'C5000'),
+(11, 1, 'An old friend', 'You and your friend talk about old times.', 'Z', NULL, '', '', 'C100'),
+(17, 107, 'The cave road', 'Goblins hide in the forest. Defeat their chief and the cave road opens.', 'K14', NULL, '', '', 'C2000@A8'),
+(286, 108, 'Axes for the woodcutters', 'Three Hand Axes for my crew.', 'W351@N3', NULL, '', '', 'C800@G755^4'),
+(295, 109, 'Fangs for a necklace', 'Bring five Wolf Fangs.', 'G764@N5', NULL, '', '', 'C700@R403');
