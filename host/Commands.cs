@@ -31,7 +31,7 @@ public static class Commands
                     if (f == null) { return Say("no field " + w[2] + " on " + w[1]); }
                     ((InputField)f.GetValue(Find(w[1]))).text = string.Join(" ", w.Skip(3));
                     break;
-                case "wait": Engine.Advance(float.Parse(w[1], CultureInfo.InvariantCulture)); return Changes();
+                case "wait": return Wait(float.Parse(w[1], CultureInfo.InvariantCulture));
                 case "key": Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), w[1], true)); break;
                 case "scroll": Input.Scroll(float.Parse(w[1], CultureInfo.InvariantCulture)); break;
                 case "drag": Drag(w.Skip(1).Select(s => float.Parse(s, CultureInfo.InvariantCulture)).ToArray()); return Changes();
@@ -77,6 +77,36 @@ public static class Commands
             values[i] = t.IsEnum ? Enum.Parse(t, args[i], true) : Convert.ChangeType(args[i], t, CultureInfo.InvariantCulture);
         }
         m.Invoke(target, values);
+    }
+
+    /// <summary>
+    /// Lets game time run; a text that holds still for half a second on the way (a line of a
+    /// speech bubble, a message) is printed then, so what passes is seen.
+    /// </summary>
+    static List<string> Wait(float seconds)
+    {
+        List<string> lines = new List<string>();
+        Dictionary<Text, string> held = new Dictionary<Text, string>();
+        float end = Time.time + seconds, next = Time.time, real = 0;
+        while (Time.time < end && (Time.timeScale > 0 || real < seconds))
+        {
+            Engine.Frame(FrameTime);
+            real += FrameTime;
+            if (Time.time < next) { continue; }
+            next = Time.time + 0.25f;
+            foreach (Text t in Texts().ToList())
+            {
+                string old;
+                if (seen.TryGetValue(t, out old) && old == t.text) { continue; }
+                if (held.TryGetValue(t, out old) && old == t.text)
+                {
+                    lines.Add(Path(t.transform) + ": " + Flat(t.text));
+                    seen[t] = t.text;
+                }
+                held[t] = t.text;
+            }
+        }
+        return lines.Concat(Changes()).ToList();
     }
 
     static void Drag(float[] p)

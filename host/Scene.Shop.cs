@@ -112,6 +112,10 @@ public static partial class Scene
         c.waitingBar = Obj("waitingBar", craft);
         c.Bar = Add<Image>("Bar", c.waitingBar);
 
+        c.GearName = Add<Text>("GearName", craft);
+        c.StuffName = Add<Text>("StuffName", stuff);
+        c.Cost = Add<Text>("Cost", stuff);
+        c.StuffExplain = Add<Text>("StuffExplain", stuff);
         c.StuffDetail = ShopText("StuffDetail", stuff, true);
         c.Attribute = Many<Text>("Attribute", stuff, 5);
         c.Signs = Enumerable.Range(0, 6).Select(i => Obj("Sign" + i, stuff)).ToList();
@@ -203,6 +207,8 @@ public static partial class Scene
         d.SkillSigns = Sprites(5);
         Fill(d, "attribute", 8, "attribute_added", 6, "attribute_exp", 6, "EquipText", 5, "SkillImage", 5, "SkillText", 5,
             "ElementText", 14, "ElementValue", 14, "Skills", 5);
+        string[] names = { "HP", "STR", "DEX", "INT", "VIT", "LUK" };
+        for (int i = 0; i < 6; i++) { d.attribute[i + 2].name = names[i]; d.attribute_added[i].name = names[i] + "+"; }
         panel.SetActive(false);
         return panel;
     }
@@ -290,6 +296,7 @@ public static partial class Scene
         g.tag = "Chest";
         g.GetComponent<BoxCollider2D>().size = new Vector2(40, 40);
         g.GetComponent<ChestOnclick>().Full = Obj("Full", g);
+        Add<Text>("Text", g.GetComponent<ChestOnclick>().Full).text = "Full";
         g.GetComponent<ChestOnclick>().Full.SetActive(false);
         return g;
     }

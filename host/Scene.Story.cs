@@ -21,6 +21,7 @@ public static partial class Scene
         overall.gameObject.SetActive(false);
         MC.Overall_UI = overall.gameObject;
         MC.Quit = Obj("Quit", UI);
+        Add<Text>("Text", MC.Quit).text = "Quit the game?";
         MC.Quit.SetActive(false);
 
         Boss = Obj("Boss", null);
@@ -49,12 +50,12 @@ public static partial class Scene
 
         Fill(Ach);
         Ach.AchIcon = new List<Sprite>();
-        for (int i = 0; i <= 122; i++) { Ach.AchIcon.Add(new Sprite()); }
+        for (int i = 0; i <= 130; i++) { Ach.AchIcon.Add(new Sprite()); }
         Ach.gameObject.AddComponent<Animator>();
         MC.Achieve = Ach;
         GameObject list = Obj("Achievement_list", UI);
-        for (int i = 0; i <= 122; i++) { Fill(Add<AchievementPrefab>("Achievement" + i, list)); }
-        list.SetActive(false);
+        // Left open: no script opens or fills it, so a row shows once its Reset(ID) is called.
+        for (int i = 0; i <= 130; i++) { Fill(Add<AchievementPrefab>("Achievement" + i, list)); }
 
         GameObject row = Prefab("Mission", typeof(Mission));
         Fill(row.GetComponent<Mission>());

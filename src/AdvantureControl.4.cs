@@ -131,6 +131,7 @@ public partial class AdvantureControl : MonoBehaviour {
         // others on this component.
         StopAllCoroutines();
         UA.win[itemID] = false;
+        AF.ach.SetAchfail(1);
         UA.actAvailable[itemID] = true;
         GetComponent<CraftControl>().craft_rate = 1;
         AF.MC.RenewInfoColor(Mystuff.PlainName + AF.MC.GetString(272), Color.red);

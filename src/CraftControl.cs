@@ -244,15 +244,21 @@ public class CraftControl : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Puts the element of the queued Temp row on its item (magic = element + 1), with a title by
-	/// quality and the element's price added, into the station's finished Temp row.
+	/// Puts the element of the queued Temp row on its item (magic = element + 1), with a title, and
+	/// MATK from the element's column 10, by quality and the element's price added, into the
+	/// station's finished Temp row.
 	/// </summary>
 	void Enchant()
 	{
 		List<string> done = new List<string>(AF.User.Temp[GearID]);
 		int element = int.Parse(done[10]);
 		done[5] = ((element - AF.GearCode[13]) % 6 + 1).ToString();
-		done[2] = ((int)(Quality() * 4)).ToString();
+		float q = Quality();
+		int matk = int.Parse(AF.Sys.Gear[element][10]);
+		matk += (int)(matk * (1 - matk / 1000f) * q);
+		done[2] = ((int)(q * 4)).ToString();
+		done[6] = (int.Parse(done[6]) + (int)(matk * 0.8f)).ToString();
+		done[7] = (int.Parse(done[7]) + matk).ToString();
 		done[9] = (int.Parse(done[9]) + int.Parse(AF.Sys.Gear[element][14])).ToString();
 		AF.User.Temp[(ItemCode - 1) * 4 + ItemID] = done;
 	}

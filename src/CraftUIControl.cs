@@ -698,10 +698,10 @@ public class CraftUIControl : MonoBehaviour
 					int Gear = int.Parse(AF.Sys.Gear[int.Parse(AF.User.Temp[gearID][10])][17 + i * 2]);
 					int Need = int.Parse(AF.Sys.Gear[int.Parse(AF.User.Temp[gearID][10])][18 + i * 2]);
 					AF.User.Material[Gear] += Need;
-					AF.UI_s.PutTempInStorageMagic(gearID);
-					DisplayAvailableTabs();
 				}catch{}
 			}
+			AF.UI_s.PutTempInStorageMagic(gearID);
+			DisplayAvailableTabs();
 		}else{//一般武器飾品和童裝都是這裡
 			// Normal gear refunds up to three material pairs. Pairs that are missing or not
 			// numeric are skipped by the empty catch.
@@ -868,6 +868,23 @@ public class CraftUIControl : MonoBehaviour
 	public void DisplayAvailableAdvanture()
 	{
 		UpdataAdvantureState();
+	}
+
+	/// <summary>
+	/// The level button steps to the next unlocked level of the shown expedition.
+	/// </summary>
+	public void ChangeAdvantureLevel()
+	{
+		for(int i = 1; i <= 5; i++)
+		{
+			int level = (AF.User.advchoice[DisplayingGearID] + i) % 5;
+			if(AF.User.Advanture[AdvID(DisplayingGearID, level)] != null)
+			{
+				AF.User.advchoice[DisplayingGearID] = level;
+				break;
+			}
+		}
+		Button_AdvantureDetail(DisplayingGearID);
 	}
 
     private int AdvID(int AdvCode, int AdvLevel)

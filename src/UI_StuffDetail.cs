@@ -43,6 +43,7 @@ public class UI_StuffDetail : MonoBehaviour
         {
             image.gameObject.SetActive(true);
         }
+        if (AF.User.tutorial == 6) { AF.User.tutorial = 7; }
 
         // Before step 7 is passed, skill buttons are locked and gear buttons keep their state. At
         // step 8 gear is locked and skills are open. Past that, or once the guide was closed

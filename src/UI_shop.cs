@@ -98,6 +98,7 @@ public class UI_shop : MonoBehaviour
 			AF.User.Storage.Insert(storageIndex, AF.User.Onuse[stuffID * 5 + gearPosition]);
 		}
 		AF.User.Onuse[stuffID * 5 + gearPosition] = gear;
+		if (AF.User.tutorial == 7) { AF.User.tutorial = 8; }
 		NewSpaceMadeInStorage();
 		AF.MC.CheckChestIsFull();
 	}

@@ -239,8 +239,22 @@ public class ShopTests
         Assert.Equal("1002", U.Temp[int.Parse(U.CraftList[0][3 * 4])][10]);
         Play.Do("wait 30");
         Assert.Equal("2", U.Storage.Single()[5]);
+        Assert.True(int.Parse(U.Storage.Single()[7]) > 0);
         Assert.Null(U.Temp[8]);
         Assert.Equal("0", U.CraftList[0][3 * 4]);
+        U.Storage.Add(StoredRow(301));
+        U.Material[777] = 2;
+        for (int i = 0; i < 2; i++)
+        {
+            Play.Do("call CraftTabOnclick#0 Onclick");
+            Play.Do("call DisplayAvailableGear Click 0");
+            Play.Do("call CraftUIControl PutThingIntoCraftList");
+        }
+        ice = U.Material[777];
+        int copper = U.Material[772];
+        Play.Do("call CraftingGearOnclick#0 Onclick");
+        Assert.Equal(new[] { ice + 1, copper + 1 }, new[] { U.Material[777], U.Material[772] });
+        Assert.Single(U.Storage);
         Assert.Empty(Engine.Errors);
     }
 

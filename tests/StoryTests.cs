@@ -238,9 +238,9 @@ public class StoryTests
     {
         Opening();
         Animator popup = Scene.Ach.GetComponent<Animator>();
-        Play.Do("call MainControl UnlockAchievement 40");
+        Play.Do("call MainControl UnlockAchievement 123");
         Play.Do("call MainControl UnlockAchievement 41");
-        Assert.Equal("Craftsman I", Scene.Ach.text_name.text);
+        Assert.Equal("Hunter: Ancient Goblin Chief", Scene.Ach.text_name.text);
         Assert.True(popup.GetBool("Show"));
         Play.Do("wait 3.2");
         Assert.False(popup.GetBool("Show"));
@@ -249,10 +249,10 @@ public class StoryTests
         Assert.True(popup.GetBool("Show"));
         Play.Do("wait 3.2");
         Assert.False(popup.GetBool("Show"));
-        Play.Do("call MainControl UnlockAchievement 40");
+        Play.Do("call MainControl UnlockAchievement 123");
         Assert.False(popup.GetBool("Show"));
         Play.Do("call AchievementPrefab#41 Reset 41");
-        Play.Do("call AchievementPrefab#42 Reset 42");
+        Assert.Contains("UI/Achievement_list/Achievement42/Finished: 0/1000", Play.Do("call AchievementPrefab#42 Reset 42"));
         AchievementPrefab[] rows = Engine.Find<AchievementPrefab>().Skip(41).Take(2).ToArray();
         Assert.Equal(new[] { "Done", "0/1000" }, rows.Select(r => r.Finished.text));
         Assert.Empty(Engine.Errors);
@@ -274,6 +274,28 @@ public class StoryTests
         Play.Do("call TutorUI Close");
         Play.Do("call MainControl SetTutorUI 3");
         Assert.False(Scene.UIs.Tutor_UI.activeSelf);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void TutorialLeadsThroughTheStaffDetailToTheStable()
+    {
+        Opening();
+        Buy(2);
+        U.tutorial = 6;
+        U.Storage.Add(Stored(401));
+        Play.Do("call StuffOverview SetActive true");
+        Play.Do("call StuffOverview Reset 0");
+        Play.Do("call StuffBrief#0 ShowStuffDetail");
+        Assert.Equal(7, U.tutorial);
+        Play.Do("call SwitchGearButton#0 button");
+        Play.Do("call CraftResult ButtonClicked");
+        Assert.Equal(8, U.tutorial);
+        Assert.Equal(20, Scene.MC.Tutor.ID);
+        Play.Do("call SwitchSkillButton#0 Click");
+        Play.Do("call UI_Skill ChangeSkill");
+        Assert.Equal(9, U.tutorial);
+        Assert.Equal(23, Scene.MC.Tutor.ID);
         Assert.Empty(Engine.Errors);
     }
 
@@ -305,7 +327,7 @@ public class StoryTests
     public void ClosingTheWindowOpensTheQuitPanel()
     {
         Play.New();
-        Play.Do("quit");
+        Assert.Contains("UI/Quit/Text: Quit the game?", Play.Do("quit"));
         Assert.False(Commands.Quitting);
         Assert.True(Scene.MC.Quit.activeSelf);
     }
