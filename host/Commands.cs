@@ -29,7 +29,9 @@ public static class Commands
                 case "type":
                     FieldInfo f = Find(w[1]).GetType().GetField(w[2]);
                     if (f == null) { return Say("no field " + w[2] + " on " + w[1]); }
-                    ((InputField)f.GetValue(Find(w[1]))).text = string.Join(" ", w.Skip(3));
+                    InputField input = (InputField)f.GetValue(Find(w[1]));
+                    if (!input.interactable || !input.gameObject.activeInHierarchy) { return Say(w[2] + " can't be typed into now"); }
+                    input.text = string.Join(" ", w.Skip(3));
                     break;
                 case "wait": return Wait(float.Parse(w[1], CultureInfo.InvariantCulture));
                 case "key": Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), w[1], true)); break;
@@ -69,6 +71,7 @@ public static class Commands
             m = typeof(GameObject).GetMethods().FirstOrDefault(x => x.Name == method && x.GetParameters().Length == args.Length);
         }
         if (m == null) { throw new CommandException("no method " + method + " with " + args.Length + " argument(s) on " + c.GetType().Name); }
+        if (target == (object)c && !Pressable(c, method, string.Join(" ", args))) { throw new CommandException(c.GetType().Name + " " + method + " can't be pressed now"); }
         ParameterInfo[] ps = m.GetParameters();
         object[] values = new object[args.Length];
         for (int i = 0; i < args.Length; i++)
@@ -107,6 +110,18 @@ public static class Commands
             }
         }
         return lines.Concat(Changes()).ToList();
+    }
+
+    /// <summary>
+    /// A button on the component's own object, or the buttons wired to the method, must be shown
+    /// and interactable.
+    /// </summary>
+    static bool Pressable(Component c, string method, string args)
+    {
+        Button own = c.GetComponent<Button>();
+        if (own != null && !(c.gameObject.activeInHierarchy && own.interactable)) { return false; }
+        List<OnClick> wired = Engine.Find<OnClick>().Where(o => o.target == c && o.method == method && o.args == args && !UnderPrefabs(o.transform)).ToList();
+        return wired.Count == 0 || wired.Any(o => o.Pressable());
     }
 
     static void Drag(float[] p)

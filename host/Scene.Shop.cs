@@ -98,6 +98,7 @@ public static partial class Scene
         c.CraftUIthings = craft;
         c.AdvantureUIthings = adv;
         c.UpgradeButton = ShopText("UpgradeButton", panel, true);
+        OnClick.Wire(c.UpgradeButton.transform.parent.GetComponent<Button>(), c, "ShowShopItemUpgradeUI");
         c.CraftingFrame = Enumerable.Range(0, 9).Select(i => Obj("CraftingFrame" + i, craft)).ToList();
         c.CraftingGear = c.CraftingFrame.Select(f => Add<SpriteRenderer>("CraftingGear", f)).ToList();
         foreach (SpriteRenderer s in c.CraftingGear) { s.gameObject.AddComponent<SpriteOutline>(); }
@@ -117,6 +118,7 @@ public static partial class Scene
         c.Cost = Add<Text>("Cost", stuff);
         c.StuffExplain = Add<Text>("StuffExplain", stuff);
         c.StuffDetail = ShopText("StuffDetail", stuff, true);
+        OnClick.Wire(c.StuffDetail.transform.parent.GetComponent<Button>(), c, "Button_StuffDetail");
         c.Attribute = Many<Text>("Attribute", stuff, 5);
         c.Signs = Enumerable.Range(0, 6).Select(i => Obj("Sign" + i, stuff)).ToList();
         c.GearInfo = Enumerable.Range(0, 7).Select(i => i == 2 || i == 3 ? ShopText("GearInfo" + i, gear) : Add<Text>("GearInfo" + i, gear)).ToList();
@@ -139,6 +141,7 @@ public static partial class Scene
         foreach (Image i in c.Advanture_material) { i.transform.parent.gameObject.AddComponent<ID>(); }
         c.Advanture_text = new List<Text> { Add<Text>("Advanture_text0", adv), Add<Text>("Advanture_text1", adv), Add<Text>("Advanture_text2", advDetail),
             Add<Text>("Advanture_text3", advDetail), ShopText("Advanture_text4", advDetail, true), Add<Text>("Advanture_text5", adv) };
+        OnClick.Wire(c.Advanture_text[4].transform.parent.GetComponent<Button>(), c, "GotoAdvanture");
         c.NewAvailebleAdvanture = Obj("NewAvailebleAdvanture", advDetail);
         c.AdvButton0 = Add<Button>("AdvButton0", adv).gameObject;
         c.AdvButton1 = Add<Button>("AdvButton1", adv).gameObject;
@@ -233,10 +236,12 @@ public static partial class Scene
         GameObject panel = Obj("ShopUpgradeUI", UI);
         ShopUpgradeUI s = panel.AddComponent<ShopUpgradeUI>();
         s.tabs = Many<Button>("Tab", panel, 3);
+        for (int i = 0; i < 3; i++) { OnClick.Wire(s.tabs[i], s, "SetTab", i); }
         Shop_item_purchase p = Add<Shop_item_purchase>("Shop_item_purchase", panel);
         p.Descriptions = Many<Text>("Description", p.gameObject, 9);
-        p.Prices = ShopTexts("Price", p.gameObject, 9, true);
         p.Buttons = Many<Button>("Buy", p.gameObject, 9);
+        p.Prices = p.Buttons.Select(t => Add<Text>("Price", t.gameObject)).ToList();
+        for (int i = 0; i < 9; i++) { OnClick.Wire(p.Buttons[i], p, "Purchase", i); }
         p.Displays = Many<Image>("Display", p.gameObject, 4);
         p.Scrollbar = Add<Scrollbar>("Scrollbar", panel).gameObject;
         p.GetComponent<RectTransform>().sizeDelta = new Vector2(400, 9 * 80);
@@ -244,6 +249,8 @@ public static partial class Scene
         b.Skill_name = Many<Text>("Skill_name", b.gameObject, 7);
         b.Skill_detail = Many<Text>("Skill_detail", b.gameObject, 7);
         b.Price = ShopTexts("Price", b.gameObject, 7, true);
+        int[] card = { 4, 0, 1, 2, 3, 5, 6 };
+        for (int i = 0; i < 7; i++) { OnClick.Wire(b.Price[i].transform.parent.GetComponent<Button>(), b, "Purchase", card[i]); }
         b.Scrollbar = Add<Scrollbar>("Scrollbar", panel).gameObject;
         b.GetComponent<RectTransform>().sizeDelta = new Vector2(400, 7 * 80);
         Shop_decoration d = Add<Shop_decoration>("Shop_decoration", panel);

@@ -59,6 +59,7 @@ public static partial class Scene
 
         GameObject row = Prefab("Mission", typeof(Mission));
         Fill(row.GetComponent<Mission>());
+        OnClick.Wire(row.GetComponent<Mission>().deliver, row.GetComponent<Mission>(), "Deliver");
         MD = Add<MissionDisplay>("Missions", UI);
         MD.prefab = row;
         Fill(MD, "btns", 2);

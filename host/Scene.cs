@@ -62,6 +62,9 @@ public static partial class Scene
         AF.eventcontrol = EC;
         AF.usingAC = AC;
         AF.usingach = Ach;
+        // The options a first run starts with: sound on, staff talk, save after a reward.
+        foreach (string key in new[] { "music", "sfx" }) { if (!PlayerPrefs.HasKey(key)) { PlayerPrefs.SetFloat(key, 1f); } }
+        foreach (string key in new[] { "stafftalk", "autosave" }) { if (!PlayerPrefs.HasKey(key)) { PlayerPrefs.SetInt(key, 1); } }
         Sys.DBnameSys = "Sys.db";
         AF.MYDBName = new List<string> { "Save0.db", "Save1.db", "Save2.db" };
         MC.KC = new List<KeyCode> { KeyCode.UpArrow, KeyCode.UpArrow, KeyCode.DownArrow, KeyCode.DownArrow, KeyCode.LeftArrow,

@@ -19,7 +19,11 @@ public class AdventureTests
         Play.New();
         Play.Do("call TutorUI Close");
         Play.Do("call MainControl setmoney 10000");
+        AF.User.tutorial = 99;
+        Play.Do("call ShopUpgradeUI SetActive true");
+        Play.Do("call ShopUpgradeUI Reset");
         Play.Do("call Shop_item_purchase Purchase 4");
+        Play.Do("call ShopUpgradeUI close");
         Play.Do("call MainControl PutStuffIntoGame 2 0 0");
         AF.User.Onuse[10] = new List<string> { "301", "0", "0", "12", "15", "0", "0", "0", "2", "120" };
         Play.Do("call CraftControl OnMouseDown");

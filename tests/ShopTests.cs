@@ -30,6 +30,12 @@ public class ShopTests
         Play.Do("call ShopUpgradeUI close");
     }
 
+    static void BossTab()
+    {
+        Play.Do("call ShopUpgradeUI SetActive true");
+        Play.Do("call ShopUpgradeUI SetTab 1");
+    }
+
     static CraftControl Station(int itemCode)
     {
         return Engine.Find<CraftControl>().Single(c => c.gameObject.activeInHierarchy && c.ItemCode == itemCode);
@@ -131,6 +137,7 @@ public class ShopTests
     public void BossSkills()
     {
         Start(5000);
+        BossTab();
         Play.Do("call Shop_Boss_skills Purchase 4");
         Play.Do("call Shop_Boss_skills Purchase 5");
         Assert.Equal(0, U.bossskills[4]);
@@ -246,6 +253,8 @@ public class ShopTests
         U.Material[777] = 2;
         for (int i = 0; i < 2; i++)
         {
+            Play.Do("call CraftUIControl close");
+            Open(3);
             Play.Do("call CraftTabOnclick#0 Onclick");
             Play.Do("call DisplayAvailableGear Click 0");
             Play.Do("call CraftUIControl PutThingIntoCraftList");
@@ -301,7 +310,9 @@ public class ShopTests
         UI_StuffDetail detail = Scene.UIs.Stuff_detail.GetComponent<UI_StuffDetail>();
         Assert.Equal(2, detail.stuffID);
         Assert.False(detail.Inputf.interactable);
+        BossTab();
         Play.Do("call Shop_Boss_skills Purchase 5");
+        Play.Do("call ShopUpgradeUI close");
         Play.Do("call UI_StuffDetail Reset");
         Assert.True(detail.Inputf.interactable);
         Play.Do("type UI_StuffDetail Inputf Mira");

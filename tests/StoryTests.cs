@@ -121,8 +121,8 @@ public class StoryTests
     public void ABuyerComesAndPaysForASale()
     {
         Opening();
-        Buy(5);
         U.tutorial = 99;
+        Buy(5);
         U.Storage.Add(Stored(401));
         int money = U.money;
         Play.Do("call ChestOnclick OnMouseDown");
@@ -137,6 +137,7 @@ public class StoryTests
     public void SkillBookAndBestiaryListTheirRows()
     {
         Opening();
+        U.tutorial = 99;
         Play.Do("call StuffOverview SetActive true");
         Play.Do("call StuffOverview Reset 1");
         Play.Do("call StuffBrief#0 ShowStuffDetail");
