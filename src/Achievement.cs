@@ -2,8 +2,8 @@
  * Tracks achievements in PlayerPrefs and shows a popup for each new one. An achievement counts as
  * unlocked once the key Key+ID exists. GetNewAchievement creates that key, shows the popup and
  * starts a 3 second timer. Popups that arrive while one is visible wait in a queue that
- * CloseAchievement drains one at a time. The Set methods add to running counters and pass
- * threshold achievements to AF.MC.
+ * CloseAchievement drains one at a time. The Set methods add to running counters (money counts
+ * what is held) and pass threshold achievements to AF.MC.
  */
 using UnityEngine;
 using UnityEngine.UI;

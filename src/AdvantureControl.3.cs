@@ -541,8 +541,7 @@ public partial class AdvantureControl : MonoBehaviour
                 }
                 break;
             case "mine":
-                // Ore uses AdvantureData[13] to [15]; its counters run the other way, so the
-                // rarest result counts in slot 4 and the commonest in slot 6.
+                // Ore uses AdvantureData[13] to [15], counted in slots 4 to 6.
                 List<int> dr2 = new List<int>(AF.MineDropRate);
                 if (assistItem == 737 )
                     rolltime = 4;

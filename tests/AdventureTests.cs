@@ -169,4 +169,84 @@ public class AdventureTests
         Assert.Equal(0, sc.HP);
         Assert.Empty(Engine.Errors);
     }
+
+    /// <summary>Gwen held on the first slot of her run, which holds food or an enemy.</summary>
+    static AdvantureControl Halt(bool food)
+    {
+        AdvantureControl ac = SendGwen();
+        ac.StopAllCoroutines();
+        ac.GOs[0] = GameObject.Instantiate(food ? AF.item.Food_prefab : AF.item.Enemy_prefab[2], ac.GOs[0].transform.position, Quaternion.identity);
+        return ac;
+    }
+
+    static FieldInfo Field(string name)
+    {
+        return typeof(AdvantureControl).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic);
+    }
+
+    [Fact]
+    public void EnemyStrikerRevivesItselfAndEvolvingAddsMaxMagicDefenceToMax()
+    {
+        AdvantureControl ac = Halt(false);
+        StuffClass hero = (StuffClass)Field("Mystuff").GetValue(ac), enemy = Unit(40, 200);
+        Field("Myenemy").SetValue(ac, enemy);
+        // A fast enemy striking while down revives itself, not the hero.
+        enemy.HP = 0;
+        enemy.ATKmin0 = enemy.ATKmax0 = 5;
+        enemy.skills.Add((int)AF.SkillList.autorevive);
+        ac.StartCoroutine((IEnumerator)Call(ac, "MeleeSkills", false, false, false, (int)AF.SkillList.focusingstrike, false));
+        Play.Do("wait 10");
+        Assert.True(enemy.HP >= 20);
+        Assert.DoesNotContain((int)AF.SkillList.autorevive, enemy.skills);
+        // Evolving against element 1 adds the other min values to its min and the max values to its max.
+        enemy.magic0 = 1;
+        hero.MDEFmin = new[] { 1, 1, 1, 1, 1, 1 };
+        hero.MDEFmax = new[] { 2, 2, 2, 2, 2, 2 };
+        ac.StartCoroutine((IEnumerator)Call(ac, "MagicSkills", true, false, 0, 122, false));
+        Play.Do("wait 10");
+        Assert.Equal(new[] { 6, 12 }, new[] { hero.MDEFmin[0], hero.MDEFmax[0] });
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void MineCountsEachOreInItsOwnSlotAndGwenMostlyGetsBadFood()
+    {
+        AdvantureControl ac = Halt(true);
+        for (int i = 0; i < 20; i++) { Call(ac, "PutTreeMineChestIntoInventory", "mine"); }
+        // Counter k reveals the drop in column 9 + k: 4 the common ore, 6 the rare one.
+        foreach (int k in new[] { 4, 6 }) { Assert.Equal(ac.Inventory.Count(id => id == int.Parse(ac.AdvantureData[9 + k])), int.Parse(AF.User.Advanture[ac.AdvID][k])); }
+        int bad = 0;
+        for (int i = 0; i < 700; i++)
+        {
+            ac.StartCoroutine((IEnumerator)Call(ac, "PutFoodAffectToStuff"));
+            if (Scene.UA.Info[0].text.EndsWith(AF.MC.GetString(99))) { bad++; }
+            ac.StopAllCoroutines();
+        }
+        // Gwen (staff 2) eats bad food 5 times in 7.
+        Assert.InRange(bad, 450, 550);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void NewBadgeLightsForAnUnvisitedLevelFour()
+    {
+        Play.New();
+        Play.Do("call TutorUI Close");
+        AF.User.tutorial = 99;
+        AF.User.money = 10000;
+        Play.Do("call ShopUpgradeUI SetActive true");
+        Play.Do("call ShopUpgradeUI Reset");
+        Play.Do("call Shop_item_purchase Purchase 4");
+        Play.Do("call ShopUpgradeUI close");
+        Play.Do("call MainControl PutStuffIntoGame 2 0 0");
+        for (int l = 1; l < 4; l++) { AF.User.Advanture[l] = new List<string>(AF.User.Advanture[0]) { [0] = "1" }; }
+        AF.User.Advanture[32] = new List<string>(AF.User.Advanture[0]) { [0] = "0" };
+        Play.Do("call CraftControl OnMouseDown");
+        Play.Do("call CraftUIControl DisplayAvailableAdvanture");
+        Play.Do("call CraftUIControl Button_AdvantureDetail 0");
+        for (int l = 1; l < 4; l++) { Play.Do("call CraftUIControl ChangeAdvantureLevel"); }
+        Assert.Equal(3, AF.User.advchoice[0]);
+        Assert.True(Engine.Find<CraftUIControl>().First().NewAvailebleAdvanture.activeSelf);
+        Assert.Empty(Engine.Errors);
+    }
 }

@@ -148,9 +148,11 @@ public class StoryTests
         Assert.Contains("UI/Skill_UI/skillDisplay/skillName: Tough Body", lines);
         Play.Do("call UI_Skill Close");
         U.Advanture[0][15] = "1";
+        U.Advanture[32] = new List<string>(U.Advanture[0]);
         string met = AF.Sys.ReadString("enemy", "name_en", AF.Sys.ReadInt("Advanture", "e0", 0));
         lines = Play.Do("call UI_Skill OpenBook");
         Assert.Contains("UI/Skill_UI/title: Bestiary", lines);
+        Assert.Contains("UI/Skill_UI/Buttons6/Text: " + AF.MC.GetString(350), lines);
         Assert.Contains("UI/Skill_UI/DS/DisplaySkillButton(Clone)/SkillName: Mimic", lines);
         Assert.Contains("UI/Skill_UI/DS/DisplaySkillButton(Clone)/SkillName: " + met, lines);
         Play.Do("call DisplaySkillButton#1 Click");
@@ -200,6 +202,24 @@ public class StoryTests
         Assert.Equal(0, PlayerPrefs.GetInt("RMFinished"));
         Assert.Contains(lines, l => l.StartsWith(Row + "MissionDetail: Looking for one "));
         Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void BothRequestsCanAskForTheLastUnlockedItem()
+    {
+        Opening();
+        for (int i = AF.GearCode[3]; i < AF.GearCode[11]; i++) { U.CraftAvailable[i] = i == 301 || i == 302; }
+        Board(1);
+        HashSet<string> asked = new HashSet<string>();
+        for (int i = 0; i < 20; i++)
+        {
+            PlayerPrefs.SetString("RMTime", DateTime.Now.AddMinutes(-6).ToString());
+            PlayerPrefs.SetString("RMTime2", DateTime.Now.AddMinutes(-31).ToString());
+            Play.Do("wait 0.1");
+            asked.Add("1" + PlayerPrefs.GetString("RMRequirement").Split('@')[0]);
+            asked.Add("2" + PlayerPrefs.GetString("RMRequirement2").Split('@')[0]);
+        }
+        Assert.Equal(new[] { "1W301", "1W302", "2W301", "2W302" }, asked.OrderBy(a => a));
     }
 
     [Fact]
@@ -256,6 +276,26 @@ public class StoryTests
         Assert.Contains("UI/Achievement_list/Achievement42/Finished: 0/1000", Play.Do("call AchievementPrefab#42 Reset 42"));
         AchievementPrefab[] rows = Engine.Find<AchievementPrefab>().Skip(41).Take(2).ToArray();
         Assert.Equal(new[] { "Done", "0/1000" }, rows.Select(r => r.Finished.text));
+        // A popup queued while another is shown still stays its full three seconds.
+        Play.Do("call MainControl UnlockAchievement 30");
+        Play.Do("wait 2");
+        Play.Do("call MainControl UnlockAchievement 31");
+        Play.Do("wait 3.2");
+        Assert.Equal("Know When to Run II", Scene.Ach.text_name.text);
+        Assert.True(popup.GetBool("Show"));
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void MoneyAchievementsFollowTheMoneyHeld()
+    {
+        Opening();
+        U.tutorial = 99;
+        U.money = 9000;
+        Buy(2);
+        Buy(5);
+        Assert.Equal(8700, PlayerPrefs.GetInt("AchMoney"));
+        Assert.False(PlayerPrefs.HasKey(Scene.Ach.Key + "0"));
         Assert.Empty(Engine.Errors);
     }
 
@@ -319,6 +359,13 @@ public class StoryTests
         Scene.UA.boss[0] = 0;
         Play.Do("call AudioControl ResetAdvantureAudio");
         Assert.InRange(ac.AdvAudioChoice, 0, 1);
+        Scene.UA.boss[0] = 7;
+        Play.Do("call AudioControl ResetAdvantureAudio");
+        Assert.True(ac.AdvBGs[2].isPlaying);
+        // A replay of the boss track would also set its volume anew.
+        PlayerPrefs.SetFloat("music", 0.2f);
+        Play.Do("call AudioControl ResetAdvantureAudio");
+        Assert.Equal(0.4f, ac.AdvBGs[2].volume);
         Play.Do("call UI_advanture SwitchPage");
         Assert.True(ac.BGs[1].isPlaying);
         Assert.Empty(Engine.Errors);
