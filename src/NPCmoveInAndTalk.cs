@@ -1,6 +1,6 @@
 /*
  * The visitor who walks in from the door to the counter and talks. ShowNewNPC is a customer for a
- * sale: the price is paid at once, and a random townsperson comes in, thanks the shop for it in a
+ * sale: the price (more with the boss skill Bargaining) is paid at once, and a random townsperson comes in, thanks the shop for it in a
  * bubble and leaves. Story events bring in a given person with MoveIn and send them off with MoveOut.
  */
 using UnityEngine;
@@ -16,6 +16,7 @@ public class NPCmoveInAndTalk : MonoBehaviour {
 	public float WalkTime = 1;
 
 	public void ShowNewNPC(int price){
+		price = (int)(price * (1 + 0.05f * (AF.User.bossskills[0] + 1)));
 		AF.MC.setmoney(AF.MC.getmoney() + price);
 		StopAllCoroutines();
 		StartCoroutine(Buy(price));

@@ -94,7 +94,8 @@ public class fomula : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The worker's wage, the sum of its attributes 1-5; making an item adds a tenth of its price.
+	/// The worker's wage, the sum of its attributes 1-5; making an item adds a tenth of its price,
+	/// and the boss skill Frugal takes a share off the whole.
 	/// </summary>
 	public int CostCalculate(int stuffID, int gearID)
 	{
@@ -103,7 +104,7 @@ public class fomula : MonoBehaviour
 			cost += int.Parse(AF.User.Stuff[stuffID][1 + i * 2]);
 		}
 		if (gearID > 0)
-			cost += int.Parse(AF.Sys.Gear[gearID][14]) / 10;
+			cost = (int)((cost + int.Parse(AF.Sys.Gear[gearID][14]) / 10) * (1 - 0.1f * (AF.User.bossskills[2] + 1)));
 		return cost;
 	}
 

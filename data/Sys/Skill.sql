@@ -126,7 +126,6 @@ INSERT INTO Skill (ID, name_en, detail_en, exp) VALUES
 (504, 'LUK Training', 'Crafting trains LUK.', 300),
 (505, 'Quick Work', 'Crafts a little faster.', 300),
 (506, 'Careful Work', 'Crafted items come out better.', 300),
-(507, 'Thrifty', 'Crafting costs less money.', 300),
 (522, 'Team Spirit', 'Helps staff at the same kind of station.', 300),
 (523, 'Shop Spirit', 'Helps staff in the same shop row.', 300),
 (524, 'Good Neighbour', 'Helps staff at nearby stations.', 300),
