@@ -172,7 +172,7 @@ public static class Commands
         return Engine.Find<Text>().Where(t => t.gameObject.activeInHierarchy && t.enabled && !string.IsNullOrEmpty(t.text));
     }
 
-    static bool UnderPrefabs(Transform t)
+    public static bool UnderPrefabs(Transform t)
     {
         while (t.parent != null) { t = t.parent; }
         return t.gameObject == Scene.Prefabs;

@@ -32,10 +32,7 @@ public class Achievement : MonoBehaviour {
 	public void GetNewAchievement(int ID){
 		if(!PlayerPrefs .HasKey (Key+ID .ToString())){
 			PlayerPrefs .SetInt (Key+ID .ToString(),0);
-			bool queued =showing ;
 			ShowAchievement(ID);
-			if(!queued)
-				StartCoroutine(AchievementWait());
 		}
 		// Runs on every call in these ranges, even for an ID already unlocked. Owning all of 61 to
 		// 64 unlocks 65, and owning all of 66 to 69 unlocks 70. The recursive call shows that
@@ -68,6 +65,7 @@ public class Achievement : MonoBehaviour {
 				text_name.text = AF.Sys.ReadString ("Achievement","name"+AF.Lang[AF.LanguageSetting],ID);
 		text_detail.text = AF.Sys.ReadString ("Achievement","detail"+AF.Lang[AF.LanguageSetting],ID);
 		GetComponent<Animator> ().SetBool ("Show",true );
+		StartCoroutine(AchievementWait());
 	}
 	IEnumerator AchievementWait(){
 		yield return new WaitForSeconds (3f );
@@ -83,7 +81,6 @@ public class Achievement : MonoBehaviour {
 			Waiting .Remove(i);
 			yield return new WaitForSeconds (1 );
 			ShowAchievement (i);
-			StartCoroutine(AchievementWait());
 			break ;
 		}
 

@@ -224,17 +224,25 @@ public class CraftControl : MonoBehaviour
 	}
 
 	/// <summary>
+	/// A value v of a gear row raised by the quality q as the random requests measure it:
+	/// v + v*(1-v/1000)*q.
+	/// </summary>
+	static int Improve(string column, float q)
+	{
+		int v = int.Parse(column);
+		return v + (int)(v * (1 - v / 1000f) * q);
+	}
+
+	/// <summary>
 	/// A storage row for new gear: ATK and MATK rise from the gear's columns 9 and 10 with the
-	/// quality as the random requests measure it (v + v*(1-v/1000)*q); bonus gear keeps its
-	/// attribute (column 12) in place of ATKmin. The title and the price follow the quality.
+	/// quality; bonus gear keeps its attribute (column 12) in place of ATKmin. The title and the
+	/// price follow the quality.
 	/// </summary>
 	List<string> NewGear(int gearID)
 	{
 		float q = Quality();
-		int atk = int.Parse(AF.Sys.Gear[gearID][9]);
-		atk += (int)(atk * (1 - atk / 1000f) * q);
-		int matk = int.Parse(AF.Sys.Gear[gearID][10]);
-		matk += (int)(matk * (1 - matk / 1000f) * q);
+		int atk = Improve(AF.Sys.Gear[gearID][9], q);
+		int matk = Improve(AF.Sys.Gear[gearID][10], q);
 		bool bonus = (gearID >= AF.GearCode[10] && gearID < AF.GearCode[11]) || (gearID >= 801 && gearID < 850);
 		return new List<string>(new string[] {
 			gearID.ToString(), ((int)(q * 4)).ToString(), 0.ToString(),
@@ -254,8 +262,7 @@ public class CraftControl : MonoBehaviour
 		int element = int.Parse(done[10]);
 		done[5] = ((element - AF.GearCode[13]) % 6 + 1).ToString();
 		float q = Quality();
-		int matk = int.Parse(AF.Sys.Gear[element][10]);
-		matk += (int)(matk * (1 - matk / 1000f) * q);
+		int matk = Improve(AF.Sys.Gear[element][10], q);
 		done[2] = ((int)(q * 4)).ToString();
 		done[6] = (int.Parse(done[6]) + (int)(matk * 0.8f)).ToString();
 		done[7] = (int.Parse(done[7]) + matk).ToString();

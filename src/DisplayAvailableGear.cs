@@ -15,7 +15,7 @@ public class DisplayAvailableGear : MonoBehaviour
 	/// <summary>
 	/// Gear id of each shown entry, or its Storage index at the magic station.
 	/// </summary>
-	public List<int> Displaying = new List<int>();
+	List<int> Displaying = new List<int>();
 
 	public void Display(int gearCode)
 	{

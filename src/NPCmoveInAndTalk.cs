@@ -1,7 +1,8 @@
 /*
  * The visitor who walks in from the door to the counter and talks. ShowNewNPC is a customer for a
- * sale: the price (more with the boss skill Bargaining) is paid at once, and a random townsperson comes in, thanks the shop for it in a
- * bubble and leaves. Story events bring in a given person with MoveIn and send them off with MoveOut.
+ * sale: the price (more with the boss skill Bargaining) is paid at once, and a random townsperson
+ * comes in, thanks the shop for it in a bubble and leaves. Story events bring in a given person
+ * with MoveIn and send them off with MoveOut.
  */
 using UnityEngine;
 using System.Collections;
@@ -13,7 +14,7 @@ public class NPCmoveInAndTalk : MonoBehaviour {
 	/// <summary>
 	/// Seconds the walk from the door to the counter takes.
 	/// </summary>
-	public float WalkTime = 1;
+	float WalkTime = 1;
 
 	public void ShowNewNPC(int price){
 		price = (int)(price * (1 + 0.05f * (AF.User.bossskills[0] + 1)));

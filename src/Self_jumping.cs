@@ -5,8 +5,8 @@
 using UnityEngine;
 
 public class Self_jumping : MonoBehaviour {
-	public float height = 3;
-	public float speed = 8;
+	float height = 3;
+	float speed = 8;
 	Vector3 origin;
 	float time;
 

@@ -7,7 +7,7 @@ using System.Collections;
 
 public class Self_resize : MonoBehaviour
 {
-	public float size = 1.2f;
+	float size = 1.2f;
 	Vector3 OriginalScale;
 	bool resizing;
 

@@ -121,7 +121,7 @@ public class UI_shop : MonoBehaviour
 	{
 		string skill = AF.User.Stuff[stuffID][13 + skillSlot];
 		AF.User.Stuff[stuffID][13 + skillSlot] = 999.ToString();
-		if (!FitGearToSkills(stuffID))
+		if (!CheckSkills(stuffID))
 		{
 			AF.User.Stuff[stuffID][13 + skillSlot] = skill;
 			return false;
@@ -129,12 +129,7 @@ public class UI_shop : MonoBehaviour
 		return true;
 	}
 
-	public void CheckSkills(int stuffID)
-	{
-		FitGearToSkills(stuffID);
-	}
-
-	bool FitGearToSkills(int stuffID)
+	public bool CheckSkills(int stuffID)
 	{
 		for (int slot = 0; slot < 2; slot++)
 		{

@@ -13,18 +13,21 @@ using Xunit;
 
 public class AdventureTests
 {
-    /// <summary>Gwen (staff 2) with a copper sword, on the horse station of slot 0.</summary>
-    static AdvantureControl SendGwen()
+    /// <summary>A new game past the tutorial with a stable in slot 0 and Gwen (staff 2) on it.</summary>
+    static void GwenOnTheStable()
     {
         Play.New();
         Play.Do("call TutorUI Close");
         Play.Do("call MainControl setmoney 10000");
         AF.User.tutorial = 99;
-        Play.Do("call ShopUpgradeUI SetActive true");
-        Play.Do("call ShopUpgradeUI Reset");
-        Play.Do("call Shop_item_purchase Purchase 4");
-        Play.Do("call ShopUpgradeUI close");
+        Play.Buy(4);
         Play.Do("call MainControl PutStuffIntoGame 2 0 0");
+    }
+
+    /// <summary>Gwen with a copper sword, sent from the stable on the first expedition.</summary>
+    static AdvantureControl SendGwen()
+    {
+        GwenOnTheStable();
         AF.User.Onuse[10] = new List<string> { "301", "0", "0", "12", "15", "0", "0", "0", "2", "120" };
         Play.Do("call CraftControl OnMouseDown");
         Play.Do("call CraftUIControl DisplayAvailableAdvanture");
@@ -230,15 +233,7 @@ public class AdventureTests
     [Fact]
     public void NewBadgeLightsForAnUnvisitedLevelFour()
     {
-        Play.New();
-        Play.Do("call TutorUI Close");
-        AF.User.tutorial = 99;
-        AF.User.money = 10000;
-        Play.Do("call ShopUpgradeUI SetActive true");
-        Play.Do("call ShopUpgradeUI Reset");
-        Play.Do("call Shop_item_purchase Purchase 4");
-        Play.Do("call ShopUpgradeUI close");
-        Play.Do("call MainControl PutStuffIntoGame 2 0 0");
+        GwenOnTheStable();
         for (int l = 1; l < 4; l++) { AF.User.Advanture[l] = new List<string>(AF.User.Advanture[0]) { [0] = "1" }; }
         AF.User.Advanture[32] = new List<string>(AF.User.Advanture[0]) { [0] = "0" };
         Play.Do("call CraftControl OnMouseDown");

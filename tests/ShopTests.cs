@@ -22,14 +22,6 @@ public class ShopTests
         U.money = money;
     }
 
-    static void Buy(params int[] rows)
-    {
-        Play.Do("call ShopUpgradeUI SetActive true");
-        Play.Do("call ShopUpgradeUI Reset");
-        foreach (int row in rows) { Play.Do("call Shop_item_purchase Purchase " + row); }
-        Play.Do("call ShopUpgradeUI close");
-    }
-
     static void BossTab()
     {
         Play.Do("call ShopUpgradeUI SetActive true");
@@ -44,13 +36,7 @@ public class ShopTests
     /// <summary>"Type#n" as the commands count: the n-th component of that type outside the prefabs.</summary>
     static string Spec<T>(T c) where T : Component
     {
-        return typeof(T).Name + "#" + Engine.Find<T>().Where(x => !UnderPrefabs(x.transform)).ToList().IndexOf(c);
-    }
-
-    static bool UnderPrefabs(Transform t)
-    {
-        while (t.parent != null) { t = t.parent; }
-        return t.gameObject == Scene.Prefabs;
+        return typeof(T).Name + "#" + Engine.Find<T>().Where(x => !Commands.UnderPrefabs(x.transform)).ToList().IndexOf(c);
     }
 
     /// <summary>Gwen (staff 2) goes to work at the first free station, as her staff-list button does.</summary>
@@ -81,23 +67,18 @@ public class ShopTests
         Play.Do("call DisplayAvailableGear Click 0");
     }
 
-    static List<string> StoredRow(int gearID)
-    {
-        return new List<string> { gearID.ToString(), "0", "0", "10", "12", "0", "0", "0", "2", "150" };
-    }
-
     [Fact]
     public void BuyStationsAndStorage()
     {
         Start(1000);
-        Buy(2, 5);
+        Play.Buy(2, 5);
         Assert.Equal("1", U.ShopItem[0][2]);
         Assert.Equal("1", U.ShopItem[0][5]);
         Assert.Equal(10, U.storage);
         Assert.Equal(1000 - 200 - 100, U.money);
         Assert.Equal(2, Station(2).ItemCode);
         Assert.Single(Engine.Find<ChestOnclick>().Where(c => c.gameObject.activeInHierarchy));
-        Buy(2);
+        Play.Buy(2);
         Assert.Equal("1", U.ShopItem[1][2]);
         Assert.Empty(Engine.Errors);
     }
@@ -106,7 +87,7 @@ public class ShopTests
     public void TooLittleMoneyBuysNothing()
     {
         Start(150);
-        Buy(3);
+        Play.Buy(3);
         Play.Do("call Shop_Boss_skills Purchase 0");
         Assert.Null(U.ShopItem[0]);
         Assert.Equal(-1, U.bossskills[0]);
@@ -117,7 +98,7 @@ public class ShopTests
     public void UpgradeStationNeedsItsMaterials()
     {
         Start(2000);
-        Buy(2);
+        Play.Buy(2);
         Open(2);
         Play.Do("call CraftUIControl ShowShopItemUpgradeUI");
         U.Material[759] = 0;
@@ -150,7 +131,7 @@ public class ShopTests
     public void PutStaffToWorkAndCallThemBack()
     {
         Start(1000);
-        Buy(2);
+        Play.Buy(2);
         GwenWorkButton();
         Assert.Equal("2", U.ShopItem[0][8]);
         Assert.Equal(2, Station(2).StuffID);
@@ -165,7 +146,7 @@ public class ShopTests
     public void DragWorkerToAnotherStation()
     {
         Start(1000);
-        Buy(1, 2);
+        Play.Buy(1, 2);
         PutGwenToWork();
         Assert.Equal("2", U.ShopItem[0][7]);
         Play.Do("call UI_shop MoveStuff");
@@ -186,7 +167,7 @@ public class ShopTests
     public void CraftGearIntoStorage()
     {
         Start(1000);
-        Buy(2, 5);
+        Play.Buy(2, 5);
         PutGwenToWork();
         PickShortBow();
         int money = U.money, logs = U.Material[754], dex = int.Parse(U.Stuff[2][5]);
@@ -209,7 +190,7 @@ public class ShopTests
     public void QueuedItemTakenBackAndMissingMaterialsRefused()
     {
         Start(1000);
-        Buy(2, 5);
+        Play.Buy(2, 5);
         PutGwenToWork();
         PickShortBow();
         U.Material[754] = 4;
@@ -232,9 +213,9 @@ public class ShopTests
     public void EnchantAWeapon()
     {
         Start(1000);
-        Buy(3, 5);
+        Play.Buy(3, 5);
         PutGwenToWork();
-        U.Storage.Add(StoredRow(301));
+        U.Storage.Add(Play.Stored(301));
         Open(3);
         Play.Do("call CraftTabOnclick#0 Onclick");
         Play.Do("call DisplayAvailableGear Click 0");
@@ -249,7 +230,7 @@ public class ShopTests
         Assert.True(int.Parse(U.Storage.Single()[7]) > 0);
         Assert.Null(U.Temp[8]);
         Assert.Equal("0", U.CraftList[0][3 * 4]);
-        U.Storage.Add(StoredRow(301));
+        U.Storage.Add(Play.Stored(301));
         U.Material[777] = 2;
         for (int i = 0; i < 2; i++)
         {
@@ -271,8 +252,8 @@ public class ShopTests
     public void FullStorageWaitsMarksTheChestAndSellingMakesRoom()
     {
         Start(1000);
-        Buy(2, 5);
-        for (int i = 0; i < 9; i++) { U.Storage.Add(StoredRow(401)); }
+        Play.Buy(2, 5);
+        for (int i = 0; i < 9; i++) { U.Storage.Add(Play.Stored(401)); }
         PutGwenToWork();
         PickShortBow();
         Play.Do("call CraftUIControl PutThingIntoCraftList");
@@ -303,7 +284,7 @@ public class ShopTests
     public void StaffDetailRenameOnlyWithNameTag()
     {
         Start(5000);
-        Buy(2);
+        Play.Buy(2);
         PutGwenToWork();
         Open(2);
         Play.Do("call CraftUIControl Button_StuffDetail");
@@ -329,10 +310,10 @@ public class ShopTests
     public void EquipAndTakeOffGear()
     {
         Start(1000);
-        Buy(2, 5);
+        Play.Buy(2, 5);
         PutGwenToWork();
-        U.Storage.Add(StoredRow(501));
-        U.Storage.Add(StoredRow(301));
+        U.Storage.Add(Play.Stored(501));
+        U.Storage.Add(Play.Stored(301));
         Open(2);
         Play.Do("call CraftUIControl Button_StuffDetail");
         Play.Do("call SwitchGearButton#0 button");
@@ -353,7 +334,7 @@ public class ShopTests
     public void EquipAndTakeOffSkills()
     {
         Start(1000);
-        Buy(2);
+        Play.Buy(2);
         PutGwenToWork();
         Open(2);
         Play.Do("call CraftUIControl Button_StuffDetail");
@@ -400,9 +381,9 @@ public class ShopTests
         Play.Do("scroll -1");
         Assert.True(Engine.Find<Shop_decoration>().Single().transform.position.y > 106);
         Play.Do("call ShopUpgradeUI close");
-        Buy(5);
+        Play.Buy(5);
         U.storage = 80;
-        for (int i = 0; i < 60; i++) { U.Storage.Add(StoredRow(401)); }
+        for (int i = 0; i < 60; i++) { U.Storage.Add(Play.Stored(401)); }
         Play.Do("call ChestOnclick OnMouseDown");
         Play.Do("scroll -1");
         Assert.True(Engine.Find<DisplayStorage>().Single().transform.position.y > 131);

@@ -26,14 +26,6 @@ public class StoryTests
         return lines;
     }
 
-    static void Buy(int row)
-    {
-        Play.Do("call ShopUpgradeUI SetActive true");
-        Play.Do("call ShopUpgradeUI Reset");
-        Play.Do("call Shop_item_purchase Purchase " + row);
-        Play.Do("call ShopUpgradeUI close");
-    }
-
     static List<string> Board(int tab)
     {
         Play.Do("call MissionDisplay SetActive true");
@@ -43,11 +35,6 @@ public class StoryTests
     static Mission Listed(int i)
     {
         return Scene.MD.Missions[i].GetComponent<Mission>();
-    }
-
-    static List<string> Stored(int gearID)
-    {
-        return new List<string> { gearID.ToString(), "0", "0", "10", "12", "0", "0", "0", "2", "150" };
     }
 
     [Fact]
@@ -96,8 +83,8 @@ public class StoryTests
     public void StaffOverviewListsTheStaffAndTheirWork()
     {
         Opening();
-        Buy(2);
-        U.Storage.Add(Stored(401));
+        Play.Buy(2);
+        U.Storage.Add(Play.Stored(401));
         Board(0);
         Play.Do("call Mission#0 Deliver");
         Play.Do("call StuffOverview SetActive true");
@@ -122,8 +109,8 @@ public class StoryTests
     {
         Opening();
         U.tutorial = 99;
-        Buy(5);
-        U.Storage.Add(Stored(401));
+        Play.Buy(5);
+        U.Storage.Add(Play.Stored(401));
         int money = U.money;
         Play.Do("call ChestOnclick OnMouseDown");
         Play.Do("call CraftResult ButtonClicked");
@@ -167,7 +154,7 @@ public class StoryTests
         List<string> lines = Board(0);
         Assert.Contains(Row + "MissionName: Old Tom:First order", lines);
         Assert.Contains(Row + "MissionName: Farmer Jo:A blade for the guard", lines);
-        U.Storage.Add(Stored(301));
+        U.Storage.Add(Play.Stored(301));
         Board(0);
         Assert.Equal("1/1", Listed(1).Value.text);
         Assert.True(Listed(1).deliver.interactable);
@@ -188,7 +175,7 @@ public class StoryTests
         List<string> lines = Board(1);
         Assert.Contains(Row + "MissionName: Delivery request", lines);
         Assert.Contains(lines, l => l.StartsWith(Row + "Time: Time left 4:5"));
-        U.Storage.Add(Stored(int.Parse(PlayerPrefs.GetString("RMRequirement").Split('@')[0].Substring(1))));
+        U.Storage.Add(Play.Stored(int.Parse(PlayerPrefs.GetString("RMRequirement").Split('@')[0].Substring(1))));
         Board(1);
         Assert.True(Listed(0).deliver.interactable);
         int price = int.Parse(PlayerPrefs.GetString("RMPrice").Substring(1));
@@ -227,7 +214,7 @@ public class StoryTests
     {
         Opening();
         U.Mission[4] = U.Mission[5] = U.Mission[8] = 1;
-        U.Storage.Add(Stored(401));
+        U.Storage.Add(Play.Stored(401));
         Board(0);
         // Missions 1, 3, 4, 5 and 8: the plain bow counts for 1 but not for 4, which wants it burning.
         Assert.Equal(new[] { true, false, false, false, false }, Enumerable.Range(0, 5).Select(i => Listed(i).deliver.interactable));
@@ -292,8 +279,8 @@ public class StoryTests
         Opening();
         U.tutorial = 99;
         U.money = 9000;
-        Buy(2);
-        Buy(5);
+        Play.Buy(2);
+        Play.Buy(5);
         Assert.Equal(8700, PlayerPrefs.GetInt("AchMoney"));
         Assert.False(PlayerPrefs.HasKey(Scene.Ach.Key + "0"));
         Assert.Empty(Engine.Errors);
@@ -304,7 +291,7 @@ public class StoryTests
     {
         Opening();
         TutorUI tutor = Scene.MC.Tutor;
-        Buy(2);
+        Play.Buy(2);
         Assert.Equal(1, U.tutorial);
         Assert.Equal(2, tutor.ID);
         Play.Do("call TutorUI ResetTutor -1");
@@ -322,9 +309,9 @@ public class StoryTests
     public void TutorialLeadsThroughTheStaffDetailToTheStable()
     {
         Opening();
-        Buy(2);
+        Play.Buy(2);
         U.tutorial = 6;
-        U.Storage.Add(Stored(401));
+        U.Storage.Add(Play.Stored(401));
         Play.Do("call StuffOverview SetActive true");
         Play.Do("call StuffOverview Reset 0");
         Play.Do("call StuffBrief#0 ShowStuffDetail");

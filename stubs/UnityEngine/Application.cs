@@ -27,7 +27,6 @@ namespace UnityEngine
         static string logPath;
 
         public static void Log(object message) { Write("", message); }
-        public static void LogWarning(object message) { Write("Warning: ", message); }
         public static void LogError(object message) { Write("Error: ", message); }
         public static void LogException(Exception exception) { Write("Exception: ", exception); }
 
@@ -73,19 +72,11 @@ namespace UnityEngine
             string path = url;
             if (path.StartsWith("jar:file://")) path = path.Substring("jar:file://".Length).Replace("!/assets/", "/assets/");
             else if (path.StartsWith("file://")) path = path.Substring("file://".Length);
-            if (File.Exists(path))
-                bytes = File.ReadAllBytes(path);
-            else
-            {
-                bytes = new byte[0];
-                error = "404 Not Found: " + path;
-            }
+            bytes = File.Exists(path) ? File.ReadAllBytes(path) : new byte[0];
         }
 
         public bool isDone { get { return true; } }
         public byte[] bytes { get; }
         public int bytesDownloaded { get { return bytes.Length; } }
-        public string text { get { return Encoding.UTF8.GetString(bytes); } }
-        public string error { get; }
     }
 }

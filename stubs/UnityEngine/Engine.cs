@@ -78,16 +78,6 @@ namespace UnityEngine
             Input.EndFrame();
         }
 
-        public static void Advance(float gameSeconds)
-        {
-            double start = Time.now, real = 0;
-            do
-            {
-                Frame(0.05f);
-                real += 0.05;
-            } while (Time.now - start < gameSeconds - 1e-6 && !(Time.timeScale == 0 && real >= gameSeconds - 1e-6));
-        }
-
         public static bool Quit()
         {
             quitCancelled = false;

@@ -43,19 +43,6 @@ namespace UnityEngine
         }
     }
 
-    [AttributeUsage(AttributeTargets.Field)]
-    public sealed class SerializeField : Attribute { }
-
-    [AttributeUsage(AttributeTargets.Field)]
-    public sealed class HideInInspector : Attribute { }
-
-    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
-    public sealed class RequireComponent : Attribute
-    {
-        public Type m_Type0;
-        public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
-    }
-
     // Copies a GameObject hierarchy the way Instantiate does: new components, copied serialized fields,
     // references into the copied hierarchy pointed at the copy.
     static class Cloner
@@ -112,7 +99,7 @@ namespace UnityEngine
                 foreach (var f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
                     if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute), false)) continue;
-                    if (!engine && !f.IsPublic && !f.IsDefined(typeof(SerializeField), false)) continue;
+                    if (!engine && !f.IsPublic) continue;
                     if (engine && type == typeof(MonoBehaviour)) continue;
                     f.SetValue(dst, Remap(f.GetValue(src), map));
                 }

@@ -18,16 +18,15 @@ namespace UnityEngine
 
     public class BoxCollider2D : Collider2D
     {
-        Vector2 m_Size = Vector2.one, m_Offset = Vector2.zero;
+        Vector2 m_Size = Vector2.one;
 
         public Vector2 size { get { return m_Size; } set { m_Size = value; } }
-        public Vector2 offset { get { return m_Offset; } set { m_Offset = value; } }
 
-        // The box in world space: centered on position + offset, scaled by the world scale.
+        // The box in world space: centered on position, scaled by the world scale.
         internal override bool Box(out Vector2 min, out Vector2 max)
         {
             Vector3 scale = transform.lossyScale;
-            Vector3 center = transform.position + Vector3.Scale(m_Offset, scale);
+            Vector3 center = transform.position;
             var half = new Vector2(Mathf.Abs(m_Size.x * scale.x) / 2, Mathf.Abs(m_Size.y * scale.y) / 2);
             min = (Vector2)center - half;
             max = (Vector2)center + half;
@@ -46,15 +45,14 @@ namespace UnityEngine
 
     public struct Ray
     {
-        public Vector3 origin, direction;
+        public Vector3 origin;
 
-        public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction; }
+        public Ray(Vector3 origin) { this.origin = origin; }
     }
 
     public struct RaycastHit2D
     {
         public Collider2D collider { get; internal set; }
-        public Transform transform { get { return collider == null ? null : collider.transform; } }
     }
 
     public static class Physics2D

@@ -16,14 +16,12 @@ namespace UnityEngine
         Color m_Color = Color.white;
         string m_SortingLayerName = "Default";
         int m_SortingLayerID, m_SortingOrder;
-        bool m_FlipX;
 
         public Sprite sprite { get { return m_Sprite; } set { m_Sprite = value; } }
         public Color color { get { return m_Color; } set { m_Color = value; } }
         public string sortingLayerName { get { return m_SortingLayerName; } set { m_SortingLayerName = value; } }
         public int sortingLayerID { get { return m_SortingLayerID; } set { m_SortingLayerID = value; } }
         public int sortingOrder { get { return m_SortingOrder; } set { m_SortingOrder = value; } }
-        public bool flipX { get { return m_FlipX; } set { m_FlipX = value; } }
     }
 
     // A blank image; only its name tells sprites apart.
@@ -32,23 +30,15 @@ namespace UnityEngine
         public Sprite() { }
     }
 
-    // A blank sound.
-    public class AudioClip : Object
-    {
-    }
-
     public class AudioSource : Behaviour
     {
-        AudioClip m_Clip;
         float m_Volume = 1;
 
-        public AudioClip clip { get { return m_Clip; } set { m_Clip = value; } }
         public float volume { get { return m_Volume; } set { m_Volume = Mathf.Clamp01(value); } }
         public bool isPlaying { get; private set; }
 
         public void Play() { isPlaying = true; }
         public void Pause() { isPlaying = false; }
-        public void Stop() { isPlaying = false; }
     }
 
     public class Animator : Behaviour
@@ -78,6 +68,6 @@ namespace UnityEngine
         }
 
         public Vector3 ScreenToWorldPoint(Vector3 position) { return position; }
-        public Ray ScreenPointToRay(Vector3 position) { return new Ray(new Vector3(position.x, position.y, 0), Vector3.forward); }
+        public Ray ScreenPointToRay(Vector3 position) { return new Ray(new Vector3(position.x, position.y, 0)); }
     }
 }

@@ -67,10 +67,7 @@ namespace UnityEngine
             return new Vector3(s.x == 0 ? v.x : v.x / s.x, s.y == 0 ? v.y : v.y / s.y, s.z == 0 ? v.z : v.z / s.z);
         }
 
-        public int childCount { get { return children.Count; } }
-        public Transform GetChild(int index) { return children[index]; }
-
-        public Transform Find(string name)
+        public Transform FindChild(string name)
         {
             Transform t = this;
             foreach (var part in name.Split('/'))
@@ -83,8 +80,6 @@ namespace UnityEngine
             }
             return t;
         }
-
-        public Transform FindChild(string name) { return Find(name); }
 
         public void Translate(float x, float y, float z) { position += new Vector3(x, y, z); }
 

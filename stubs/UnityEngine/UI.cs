@@ -30,16 +30,11 @@ namespace UnityEngine.UI
     public class Selectable : Behaviour
     {
         bool m_Interactable = true;
-        Graphic m_TargetGraphic;
 
         public bool interactable { get { return m_Interactable; } set { m_Interactable = value; } }
 
-        // The target graphic; when none was set, the Image on the same object (as Unity picks it).
-        public Image image
-        {
-            get { return m_TargetGraphic as Image ?? GetComponent<Image>(); }
-            set { m_TargetGraphic = value; }
-        }
+        // The target graphic: the Image on the same object (as Unity picks it when none was set).
+        public Image image { get { return GetComponent<Image>(); } }
     }
 
     public class Button : Selectable { }
