@@ -9,12 +9,12 @@ using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 public static class Commands
 {
     public const float FrameTime = 0.05f;
-    public static bool Quitting;
     static Dictionary<Text, string> seen = new Dictionary<Text, string>();
 
     public static List<string> Run(string line)
@@ -32,15 +32,22 @@ public static class Commands
                     InputField input = (InputField)f.GetValue(Find(w[1]));
                     if (!input.interactable || !input.gameObject.activeInHierarchy) { return Say(w[2] + " can't be typed into now"); }
                     input.text = string.Join(" ", w.Skip(3));
+                    // The edit ends as Enter ends it: what the field's end of edit is wired to runs.
+                    foreach (OnClick o in OnClick.On(input.gameObject)) { o.Invoke(); }
                     break;
                 case "wait": return Wait(float.Parse(w[1], CultureInfo.InvariantCulture));
                 case "key": Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), w[1], true)); break;
-                case "scroll": Input.Scroll(float.Parse(w[1], CultureInfo.InvariantCulture)); break;
-                case "drag": Drag(w.Skip(1).Select(s => float.Parse(s, CultureInfo.InvariantCulture)).ToArray()); return Changes();
+                case "scroll":
+                    Dictionary<Component, Vector3> lists = Lists();
+                    Input.Scroll(float.Parse(w[1], CultureInfo.InvariantCulture));
+                    Engine.Frame(FrameTime);
+                    return Scrolled(lists).Concat(Changes()).ToList();
+                case "drag":
+                    lists = Lists();
+                    Drag(w.Skip(1).Select(s => float.Parse(s, CultureInfo.InvariantCulture)).ToArray());
+                    return Scrolled(lists).Concat(Changes()).ToList();
                 case "show": return Show(w.Length > 1 ? Find(w[1]) : null);
-                case "quit":
-                    Quitting = Engine.Quit();
-                    break;
+                case "quit": Engine.Quit(); break;
                 default: return Say("unknown command " + w[0] + " (call, type, wait, key, scroll, drag, show, quit)");
             }
         }
@@ -61,17 +68,34 @@ public static class Commands
         return all[n];
     }
 
+    /// <summary>
+    /// Calls the method of the component, or else of its object; a component's method goes through
+    /// as a press of its button, and the other calls that button holds (its sound) run with it.
+    /// </summary>
     static void Call(Component c, string method, string[] args)
     {
-        object target = c;
-        MethodInfo m = c.GetType().GetMethods().FirstOrDefault(x => x.Name == method && x.GetParameters().Length == args.Length);
-        if (m == null)
+        if (Method(c, method, args.Length) == null)
         {
-            target = c.gameObject;
-            m = typeof(GameObject).GetMethods().FirstOrDefault(x => x.Name == method && x.GetParameters().Length == args.Length);
+            if (Method(c.gameObject, method, args.Length) == null) { throw new CommandException("no method " + method + " with " + args.Length + " argument(s) on " + c.GetType().Name); }
+            Invoke(c.gameObject, method, args);
+            return;
         }
-        if (m == null) { throw new CommandException("no method " + method + " with " + args.Length + " argument(s) on " + c.GetType().Name); }
-        if (target == (object)c && !Pressable(c, method, string.Join(" ", args))) { throw new CommandException(c.GetType().Name + " " + method + " can't be pressed now"); }
+        Selectable button;
+        if (!Pressable(c, method, string.Join(" ", args), out button)) { throw new CommandException(c.GetType().Name + " " + method + " can't be pressed now"); }
+        Invoke(c, method, args);
+        if (button == null) { return; }
+        foreach (OnClick o in OnClick.On(button.gameObject).Where(o => o.target != c || o.method != method)) { o.Invoke(); }
+    }
+
+    static MethodInfo Method(object target, string method, int count)
+    {
+        return target.GetType().GetMethods().FirstOrDefault(x => x.Name == method && x.GetParameters().Length == count);
+    }
+
+    /// <summary>Calls that public method of target, the arguments parsed to its parameter types.</summary>
+    public static void Invoke(object target, string method, string[] args)
+    {
+        MethodInfo m = Method(target, method, args.Length);
         ParameterInfo[] ps = m.GetParameters();
         object[] values = new object[args.Length];
         for (int i = 0; i < args.Length; i++)
@@ -113,15 +137,18 @@ public static class Commands
     }
 
     /// <summary>
-    /// A button on the component's own object, or the buttons wired to the method, must be shown
-    /// and interactable.
+    /// A button on the component's own object, or else one of the buttons wired to the method with
+    /// these arguments, must be shown and interactable; that button is the one pressed. A method
+    /// that no button is wired to goes through as the scene's own calls do.
     /// </summary>
-    static bool Pressable(Component c, string method, string args)
+    static bool Pressable(Component c, string method, string args, out Selectable button)
     {
-        Button own = c.GetComponent<Button>();
-        if (own != null && !(c.gameObject.activeInHierarchy && own.interactable)) { return false; }
-        List<OnClick> wired = Engine.Find<OnClick>().Where(o => o.target == c && o.method == method && o.args == args && !UnderPrefabs(o.transform)).ToList();
-        return wired.Count == 0 || wired.Any(o => o.Pressable());
+        button = c.GetComponent<Button>();
+        if (button != null) { return c.gameObject.activeInHierarchy && button.interactable; }
+        List<OnClick> wired = Engine.Find<OnClick>().Where(o => o.target == c && o.method == method && !UnderPrefabs(o.transform)).ToList();
+        OnClick pressed = wired.FirstOrDefault(o => o.args == args && o.Pressable());
+        button = pressed == null ? null : pressed.GetComponent<Selectable>();
+        return wired.Count == 0 || pressed != null;
     }
 
     static void Drag(float[] p)
@@ -137,6 +164,35 @@ public static class Commands
         Engine.Frame(FrameTime);
         Input.SetMouseButton(0, false);
         Engine.Frame(FrameTime);
+    }
+
+    /// <summary>The lists on screen that can scroll (a drag handler whose Scrollbar is shown), and where each stands.</summary>
+    static Dictionary<Component, Vector3> Lists()
+    {
+        Dictionary<Component, Vector3> lists = new Dictionary<Component, Vector3>();
+        foreach (MonoBehaviour b in Engine.Find<MonoBehaviour>())
+        {
+            if (b is IDragHandler && b.gameObject.activeInHierarchy && Bar(b).gameObject.activeInHierarchy) { lists[b] = b.transform.position; }
+        }
+        return lists;
+    }
+
+    static Scrollbar Bar(Component list)
+    {
+        return ((GameObject)list.GetType().GetField("Scrollbar").GetValue(list)).GetComponent<Scrollbar>();
+    }
+
+    /// <summary>Whether each list moved, and where it now stands: 0% at its top, 100% at its end.</summary>
+    static List<string> Scrolled(Dictionary<Component, Vector3> lists)
+    {
+        List<string> lines = new List<string>();
+        foreach (KeyValuePair<Component, Vector3> list in lists)
+        {
+            float v = Bar(list.Key).value;
+            string at = (int)Math.Round(v * 100) + "%" + (v <= 0 ? " (the top)" : v >= 1 ? " (the end)" : "");
+            lines.Add(Path(list.Key.transform) + ": " + (list.Key.transform.position != list.Value ? "scrolled to " : "stays at ") + at);
+        }
+        return lines;
     }
 
     /// <summary>Every active Text, or those under the given component's object, as "path: text".</summary>

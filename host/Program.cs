@@ -17,7 +17,7 @@ public static class Program
         Scene.Build();
         foreach (string l in Commands.Show(null)) { Console.WriteLine(l); }
         string line;
-        while (!Commands.Quitting && (line = Console.ReadLine()) != null)
+        while (!Engine.HasQuit && (line = Console.ReadLine()) != null)
         {
             foreach (string l in Commands.Run(line)) { Console.WriteLine(l); }
         }

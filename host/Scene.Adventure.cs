@@ -40,11 +40,12 @@ public static partial class Scene
             UA.Mission_text[i] = Add<Text>("Mission_text", canvas);
             UA.Mission_text[i].gameObject.AddComponent<Outline>();
             UA.Mission_text[i].gameObject.AddComponent<MissionFianal>();
-            UA.Button_text[i] = Add<Text>("Text", Add<Button>("Button", canvas).gameObject);
+            UA.Button_text[i] = Add<Text>("Text", Press(Obj("Button", canvas), UA, "ButtonClicked", i));
             foreach (GameObject g in new[] { UA.WinsLight[i], UA.LoseLight[i], UA.HPbar0[i].transform.parent.gameObject,
                 UA.HPbar1[i].transform.parent.gameObject, UA.Mission_text[i].gameObject, lane }) { g.SetActive(false); }
         }
         UIs.Adv_UI = UA.gameObject;
+        Press(Obj("SwitchPage", UA.gameObject), UA, "SwitchPage");
 
         Item.Damage = Prefab("Damage", typeof(Text), typeof(Outline), typeof(Self_moveLerp));
         Item.Hit = Prefab("Hit");
@@ -113,10 +114,7 @@ public static partial class Scene
         horse.GetComponent<BoxCollider2D>().size = new Vector2(40, 40);
         CraftControl cc = horse.GetComponent<CraftControl>();
         cc.ItemCode = 4;
-        cc.LP = Obj("LP", horse, "LP");
-        BoxCollider2D lp = cc.LP.AddComponent<BoxCollider2D>();
-        lp.size = new Vector2(30, 30);
-        lp.enabled = false;
+        cc.LP = LP(horse);
         cc.bar = Obj("bar", horse);
         cc.bar1 = Obj("bar1", horse);
         cc.bar1_rate = Add<SpriteRenderer>("bar1_rate", cc.bar1).gameObject;

@@ -21,7 +21,7 @@ public static partial class Scene
         u.Shop_new = Obj("Shop_new", UI);
         u.Stuff_new = Obj("Stuff_new", UI);
         u.Book_new = Obj("Book_new", UI);
-        u.button_move = Add<Button>("button_move", UI).gameObject;
+        u.button_move = Press(Obj("button_move", UI), u, "MoveStuff");
         u.ShopItemButtons = Many<Button>("ShopItemButton", Obj("ShopItemButtons", UI), 26).Select(b => b.gameObject).ToList();
         u.Tutorials = Enumerable.Range(0, 8).Select(i => Obj("Tutorial" + i, UI)).ToList();
         u.lines = new List<GameObject>();
@@ -35,7 +35,7 @@ public static partial class Scene
         u.ShopItemUpgrade = UpgradePanel();
         u.ShopUpgradeUI = ShopWindow();
         TimeControl speed = Add<TimeControl>("TimeControl", UI);
-        speed.sprites = Many<SpriteOutline>("Speed", speed.gameObject, 3).Select(s => s.gameObject).ToList();
+        speed.sprites = Enumerable.Range(0, 3).Select(i => Press(Add<SpriteOutline>("Speed" + i, speed.gameObject).gameObject, speed, "SetSpeed", i)).ToList();
         speed.gameObject.SetActive(false);
 
         ShopItemGenerator gen = Add<ShopItemGenerator>("ShopItemGenerator", UI);
@@ -98,18 +98,19 @@ public static partial class Scene
         c.CraftUIthings = craft;
         c.AdvantureUIthings = adv;
         c.UpgradeButton = ShopText("UpgradeButton", panel, true);
-        OnClick.Wire(c.UpgradeButton.transform.parent.GetComponent<Button>(), c, "ShowShopItemUpgradeUI");
+        Press(c.UpgradeButton.transform.parent.gameObject, c, "ShowShopItemUpgradeUI");
+        Press(Obj("close", panel), c, "close");
         c.CraftingFrame = Enumerable.Range(0, 9).Select(i => Obj("CraftingFrame" + i, craft)).ToList();
         c.CraftingGear = c.CraftingFrame.Select(f => Add<SpriteRenderer>("CraftingGear", f)).ToList();
         foreach (SpriteRenderer s in c.CraftingGear) { s.gameObject.AddComponent<SpriteOutline>(); }
-        for (int i = 1; i < 9; i++) { c.CraftingFrame[i].AddComponent<CraftingGearOnclick>().MyID = i; }
+        for (int i = 1; i < 9; i++) { c.CraftingFrame[i].AddComponent<CraftingGearOnclick>().MyID = i; c.CraftingFrame[i].AddComponent<Button>(); }
         c.CraftTab = Many<Button>("CraftTab", craft, 11).Select(b => b.gameObject).ToList();
         c.CraftTab_sprite = c.CraftTab.Select(t => Add<SpriteRenderer>("Sprite", t)).ToList();
         for (int i = 0; i < 11; i++) { c.CraftTab[i].AddComponent<CraftTabOnclick>().Order = i; }
         c.AvailableGearDisplay = Add<DisplayAvailableGear>("AvailableGearDisplay", craft);
         c.AvailableGearDisplay.Gears = Many<Image>("Gear", c.AvailableGearDisplay.gameObject, 24);
         c.AvailableGearDisplay.Autos = c.AvailableGearDisplay.Gears.Select(g => Obj("Auto", g.gameObject)).ToList();
-        foreach (Image g in c.AvailableGearDisplay.Gears) { g.gameObject.AddComponent<Button>(); }
+        for (int i = 0; i < 24; i++) { Press(c.AvailableGearDisplay.Gears[i].gameObject, c.AvailableGearDisplay, "Click", i); }
         c.waitingBar = Obj("waitingBar", craft);
         c.Bar = Add<Image>("Bar", c.waitingBar);
 
@@ -118,20 +119,24 @@ public static partial class Scene
         c.Cost = Add<Text>("Cost", stuff);
         c.StuffExplain = Add<Text>("StuffExplain", stuff);
         c.StuffDetail = ShopText("StuffDetail", stuff, true);
-        OnClick.Wire(c.StuffDetail.transform.parent.GetComponent<Button>(), c, "Button_StuffDetail");
+        Press(c.StuffDetail.transform.parent.gameObject, c, "Button_StuffDetail");
         c.Attribute = Many<Text>("Attribute", stuff, 5);
-        c.Signs = Enumerable.Range(0, 6).Select(i => Obj("Sign" + i, stuff)).ToList();
+        c.Signs = Enumerable.Range(0, 6).Select(i => Press(Obj("Sign" + i, stuff), c, "ShowSignTutor", i)).ToList();
+        c.GearSprite = Add<SpriteRenderer>("GearSprite", gear);
+        c.SkillImage = Add<Image>("SkillImage", gear);
+        Press(c.SkillImage.gameObject, c, "ShowSkillInfo");
         c.GearInfo = Enumerable.Range(0, 7).Select(i => i == 2 || i == 3 ? ShopText("GearInfo" + i, gear) : Add<Text>("GearInfo" + i, gear)).ToList();
-        c.MaterialDis = Enumerable.Range(0, 3).Select(i => Add<SpriteRenderer>("MaterialDis", Obj("Material" + i, gear))).ToList();
+        c.MaterialDis = Enumerable.Range(0, 3).Select(i => Add<SpriteRenderer>("MaterialDis", Press(Obj("Material" + i, gear), c, "DisplayMaterialResource", i))).ToList();
         c.Material = c.MaterialDis.Select(m => Add<Text>("Name", m.transform.parent.gameObject)).ToList();
         c.MaterialNeed = c.MaterialDis.Select(m => Add<Text>("Need", m.transform.parent.gameObject)).ToList();
-        c.CraftButton = Add<Button>("CraftButton", gear).gameObject;
+        c.CraftButton = Press(Obj("CraftButton", gear), c, "PutThingIntoCraftList");
         Add<Text>("Text", c.CraftButton);
-        c.AutoButton = Add<Button>("AutoButton", gear).gameObject;
+        c.AutoButton = Press(Obj("AutoButton", gear), c, "SetAuto");
         Add<Text>("Text", c.AutoButton);
         Element e = Add<Element>("element", gear);
         c.element = e.gameObject;
         e.Elements = Many<Button>("Element", e.gameObject, 6);
+        for (int i = 0; i < 6; i++) { OnClick.Wire(e.Elements[i], e, "DisplayElementAndMaterial", i); }
         e.MaterialDis = Enumerable.Range(0, 3).Select(i => Add<Image>("MaterialDis", Obj("Material" + i, e.gameObject))).ToList();
         e.Material = e.MaterialDis.Select(m => Add<Text>("Name", m.transform.parent.gameObject)).ToList();
 
@@ -139,14 +144,21 @@ public static partial class Scene
         c.Advanture_material = Enumerable.Range(0, 14).Select(i => Add<Image>("Image", Obj("Material" + i, advDetail))).ToList();
         foreach (Image i in c.Advanture_enemy) { i.transform.parent.gameObject.AddComponent<ID>().enemy = true; }
         foreach (Image i in c.Advanture_material) { i.transform.parent.gameObject.AddComponent<ID>(); }
+        foreach (Image i in c.Advanture_enemy.Concat(c.Advanture_material)) { i.transform.parent.gameObject.AddComponent<Button>(); }
         c.Advanture_text = new List<Text> { Add<Text>("Advanture_text0", adv), Add<Text>("Advanture_text1", adv), Add<Text>("Advanture_text2", advDetail),
-            Add<Text>("Advanture_text3", advDetail), ShopText("Advanture_text4", advDetail, true), Add<Text>("Advanture_text5", adv) };
-        OnClick.Wire(c.Advanture_text[4].transform.parent.GetComponent<Button>(), c, "GotoAdvanture");
+            ShopText("Advanture_text3", advDetail, true), ShopText("Advanture_text4", advDetail, true), Add<Text>("Advanture_text5", adv) };
+        Press(c.Advanture_text[3].transform.parent.gameObject, c, "ChangeAdvantureLevel");
+        // The go button, and beside it the auto button while auto runs are on.
+        c.AdvButton0 = Press(c.Advanture_text[4].transform.parent.gameObject, c, "GotoAdvanture");
+        c.AdvButton1 = Press(Obj("AdvButton1", advDetail), c, "GotoAdvantureAuto");
         c.NewAvailebleAdvanture = Obj("NewAvailebleAdvanture", advDetail);
-        c.AdvButton0 = Add<Button>("AdvButton0", adv).gameObject;
-        c.AdvButton1 = Add<Button>("AdvButton1", adv).gameObject;
         c.AdvantureAssistItems = new List<GameObject>();
-        Fill(c, "Advanture_display", 9);
+        // The places 0-7 to pick from, and the assist item with its take-off button.
+        c.Advanture_display = Enumerable.Range(0, 9).Select(i => Add<Image>("Advanture_display" + i, adv)).ToList();
+        for (int i = 0; i < 8; i++) { Press(c.Advanture_display[i].gameObject, c, "Button_AdvantureDetail", i); }
+        Press(c.Advanture_display[8].gameObject, c, "ButtonAdvantureAssistItem");
+        Press(Obj("AssistItemTakeOff", adv), c, "ButtonAdvantureAssistItemTakeOff");
+        Fill(c);
         panel.SetActive(false);
         return panel;
     }
@@ -160,9 +172,13 @@ public static partial class Scene
         r.Display.gameObject.AddComponent<SpriteOutline>();
         r.titleText = ShopText("titleText", r.gameObject);
         r.Grow = ShopText("Grow", r.gameObject);
-        r.Skill = ShopText("Skill", r.gameObject);
+        r.Skill = ShopText("Skill", r.gameObject, true);
         r.Button = ShopText("Button", r.gameObject, true);
         r.Button1 = ShopText("Button1", r.gameObject, true);
+        Press(r.Skill.transform.parent.gameObject, r, "ShowSkillInfo");
+        Press(r.Button.transform.parent.gameObject, r, "ButtonClicked");
+        Press(r.Button1.transform.parent.gameObject, r, "SecondButtonClicked");
+        Press(Obj("Close", r.gameObject), r, "Close");
         Fill(r);
         panel.SetActive(false);
         return panel;
@@ -197,10 +213,21 @@ public static partial class Scene
         UI_StuffDetail d = panel.AddComponent<UI_StuffDetail>();
         d.Inputf = Add<InputField>("Inputf", panel);
         Add<Text>("Placeholder", d.Inputf.gameObject);
+        OnClick.Wire(d.Inputf, d, "ChangeName");
+        foreach (string method in new[] { "Close", "NextStuff", "LastStuff", "SignClicked" }) { Press(Obj(method, panel), d, method); }
+        d.button_text = ShopText("button_text", panel, true);
+        Press(d.button_text.transform.parent.gameObject, d, "ElementDetailDisplay");
+        // The element table stands in place of the gear; a skill slot holds its button, image and name.
+        d.ElementDetail = Obj("ElementDetail", panel);
+        d.ElementText = Many<Text>("ElementText", d.ElementDetail, 14);
+        d.ElementValue = Many<Text>("ElementValue", d.ElementDetail, 14);
+        d.Skills = Enumerable.Range(0, 5).Select(i => Obj("Skills" + i, panel)).ToList();
+        d.SkillImage = d.Skills.Select(s => Add<Image>("SkillImage", s)).ToList();
+        d.SkillText = d.Skills.Select(s => Add<Text>("SkillText", s)).ToList();
         d.EquipImage = Many<SpriteRenderer>("EquipImage", panel, 5);
         foreach (SpriteRenderer s in d.EquipImage) { s.gameObject.AddComponent<SpriteOutline>(); }
         d.GearButtons = Many<Button>("GearButton", panel, 5);
-        d.SkillButtons = Many<Button>("SkillButton", panel, 5);
+        d.SkillButtons = d.Skills.Select(s => Add<Button>("SkillButton", s)).ToList();
         for (int i = 0; i < 5; i++)
         {
             d.GearButtons[i].gameObject.AddComponent<SwitchGearButton>().code = i;
@@ -208,8 +235,7 @@ public static partial class Scene
         }
         d.GearSigns = Sprites(5);
         d.SkillSigns = Sprites(5);
-        Fill(d, "attribute", 8, "attribute_added", 6, "attribute_exp", 6, "EquipText", 5, "SkillImage", 5, "SkillText", 5,
-            "ElementText", 14, "ElementValue", 14, "Skills", 5);
+        Fill(d, "attribute", 8, "attribute_added", 6, "attribute_exp", 6, "EquipText", 5);
         string[] names = { "HP", "STR", "DEX", "INT", "VIT", "LUK" };
         for (int i = 0; i < 6; i++) { d.attribute[i + 2].name = names[i]; d.attribute_added[i].name = names[i] + "+"; }
         panel.SetActive(false);
@@ -226,6 +252,7 @@ public static partial class Scene
         s.Images = s.Upgrades.SelectMany(g => Many<Image>("Image", g, 4)).ToList();
         s.Buttons = s.Upgrades.Select(g => Add<Button>("Button", g)).ToList();
         for (int i = 0; i < 3; i++) { s.Buttons[i].gameObject.AddComponent<ShopItemUpgrade_button>().level = i + 1; }
+        Press(Obj("Close", panel), s, "Close");
         panel.SetActive(false);
         return panel;
     }
@@ -237,6 +264,7 @@ public static partial class Scene
         ShopUpgradeUI s = panel.AddComponent<ShopUpgradeUI>();
         s.tabs = Many<Button>("Tab", panel, 3);
         for (int i = 0; i < 3; i++) { OnClick.Wire(s.tabs[i], s, "SetTab", i); }
+        Press(Obj("close", panel), s, "close");
         Shop_item_purchase p = Add<Shop_item_purchase>("Shop_item_purchase", panel);
         p.Descriptions = Many<Text>("Description", p.gameObject, 9);
         p.Buttons = Many<Button>("Buy", p.gameObject, 9);
@@ -269,10 +297,7 @@ public static partial class Scene
         g.tag = "CraftItem";
         g.GetComponent<BoxCollider2D>().size = new Vector2(40, 40);
         CraftControl c = g.GetComponent<CraftControl>();
-        c.LP = Obj("LP", g, "LP");
-        BoxCollider2D lp = c.LP.AddComponent<BoxCollider2D>();
-        lp.size = new Vector2(30, 30);
-        lp.enabled = false;
+        c.LP = LP(g);
         if (name == "magic")
         {
             MagicAnimator m = g.AddComponent<MagicAnimator>();
@@ -295,6 +320,20 @@ public static partial class Scene
             a.Bottle.AddComponent<Self_resize>().enabled = false;
         }
         return g;
+    }
+
+    /// <summary>
+    /// The point a worker stands on, in front of the station (nearer the camera), so a press on the
+    /// worker picks the worker; its box takes drops while a worker is dragged.
+    /// </summary>
+    static GameObject LP(GameObject station)
+    {
+        GameObject lp = Obj("LP", station, "LP");
+        lp.transform.localPosition = new Vector3(0, 0, -1);
+        BoxCollider2D box = lp.AddComponent<BoxCollider2D>();
+        box.size = new Vector2(30, 30);
+        box.enabled = false;
+        return lp;
     }
 
     static GameObject ChestPrefab()

@@ -22,6 +22,8 @@ public static partial class Scene
         MC.Overall_UI = overall.gameObject;
         MC.Quit = Obj("Quit", UI);
         Add<Text>("Text", MC.Quit).text = "Quit the game?";
+        Add<Text>("Text", Press(Obj("Stay", MC.Quit), MC, "CloseQuit")).text = "Keep playing";
+        Add<Text>("Text", Press(Obj("Leave", MC.Quit), MC, "QuitGame")).text = "Quit";
         MC.Quit.SetActive(false);
 
         Boss = Obj("Boss", null);
@@ -30,7 +32,9 @@ public static partial class Scene
         Boss.AddComponent<CharacterSpeak>();
         Boss.AddComponent<NPCClass>().boss = true;
         MC.Boss = Boss;
-        Add<VoiceControl>("Voice", UI).nc = Boss.GetComponent<NPCClass>();
+        VoiceControl voice = Add<VoiceControl>("Voice", UI);
+        voice.nc = Boss.GetComponent<NPCClass>();
+        Press(voice.gameObject, voice, "Click");
 
         NPC = Add<NPCmoveInAndTalk>("NPC", null);
         NPC.SR = NPC.gameObject.AddComponent<SpriteRenderer>();
@@ -42,6 +46,11 @@ public static partial class Scene
 
         TutorUI tutor = Add<TutorUI>("Tutor_UI", UI);
         Fill(tutor);
+        OnClick.Wire(tutor.leftB, tutor, "ResetTutor", -1);
+        OnClick.Wire(tutor.rightB, tutor, "ResetTutor", 1);
+        Press(Obj("Close", tutor.gameObject), tutor, "Close");
+        Press(Obj("ShowWarning", tutor.gameObject), tutor, "ShowWarning");
+        Press(Obj("CloseWarning", tutor.Warning), tutor, "CloseWarning");
         tutor.Warning.SetActive(false);
         tutor.leftB.gameObject.AddComponent<Image>();
         tutor.rightB.gameObject.AddComponent<Image>();
@@ -53,14 +62,17 @@ public static partial class Scene
         for (int i = 0; i <= 130; i++) { Ach.AchIcon.Add(new Sprite()); }
         Ach.gameObject.AddComponent<Animator>();
         MC.Achieve = Ach;
-        GameObject list = Obj("Achievement_list", UI);
-        // Left open: no script opens or fills it, so a row shows once its Reset(ID) is called.
-        for (int i = 0; i <= 130; i++) { Fill(Add<AchievementPrefab>("Achievement" + i, list)); }
+        AchievementList list = Add<AchievementList>("Achievement_list", UI);
+        list.Achievements = Many<AchievementPrefab>("Achievement", list.gameObject, 131);
+        foreach (AchievementPrefab a in list.Achievements) { Fill(a); }
+        list.gameObject.SetActive(false);
 
         GameObject row = Prefab("Mission", typeof(Mission));
         Fill(row.GetComponent<Mission>());
         OnClick.Wire(row.GetComponent<Mission>().deliver, row.GetComponent<Mission>(), "Deliver");
+        Press(Obj("Detail", row), row.GetComponent<Mission>(), "ShowDetail");
         MD = Add<MissionDisplay>("Missions", UI);
+        Press(Obj("Close", MD.gameObject), MD, "Close");
         MD.prefab = row;
         Fill(MD, "btns", 2);
         MD.gameObject.SetActive(false);
@@ -68,7 +80,10 @@ public static partial class Scene
         row = Prefab("StuffBrief", typeof(StuffBrief));
         Fill(row.GetComponent<StuffBrief>(), "StuffDetail", 7);
         Add<Text>("Text", row.GetComponent<StuffBrief>().B_detail.gameObject);
+        OnClick.Wire(row.GetComponent<StuffBrief>().B_detail, row.GetComponent<StuffBrief>(), "ShowStuffDetail");
+        Press(row.GetComponent<StuffBrief>().StuffDetail[6].gameObject, row.GetComponent<StuffBrief>(), "workButton");
         StuffOverview overview = Add<StuffOverview>("Stuff_Overview", UI);
+        Press(Obj("close", overview.gameObject), overview, "close");
         Fill(overview, "btns", 5);
         overview.DS = Add<DisplayStuffs>("DS", overview.gameObject);
         overview.DS.prefab = row;
@@ -76,10 +91,12 @@ public static partial class Scene
         overview.gameObject.SetActive(false);
         UIs.Stuff_Overview = overview.gameObject;
 
-        row = Prefab("DisplaySkillButton", typeof(DisplaySkillButton));
+        row = Prefab("DisplaySkillButton", typeof(Button), typeof(DisplaySkillButton));
         Fill(row.GetComponent<DisplaySkillButton>());
         UI_Skill skill = Add<UI_Skill>("Skill_UI", UI);
         skill.skillDisplay = Obj("skillDisplay", skill.gameObject);
+        Press(Obj("ChangeSkill", skill.skillDisplay), skill, "ChangeSkill");
+        Press(Obj("Close", skill.gameObject), skill, "Close");
         foreach (string name in new[] { "skillName", "skillCode", "skillDetail", "skillExp" })
         {
             typeof(UI_Skill).GetField(name).SetValue(skill, Add<Text>(name, skill.skillDisplay));

@@ -9,6 +9,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
+using UnityEngine.UI;
 
 public static partial class Scene
 {
@@ -75,6 +76,14 @@ public static partial class Scene
         LinkShop();
         LinkAdventure();
         LinkStory();
+        // Every button sounds when pressed: a tab with the tab sound, any other with a click.
+        List<Button> tabs = UIs.ShopUpgradeUI.GetComponent<ShopUpgradeUI>().tabs;
+        foreach (Button b in Engine.Find<Button>())
+        {
+            ButtonSound sound = b.gameObject.AddComponent<ButtonSound>();
+            sound.Tab = b.GetComponent<CraftTabOnclick>() != null || b.GetComponent<SkillTabButton>() != null || tabs.Contains(b);
+            OnClick.Wire(b, sound, "Click");
+        }
         Engine.EndLoad();
         Engine.Frame(0.05f);
     }
@@ -84,6 +93,15 @@ public static partial class Scene
         GameObject g = new GameObject(name);
         if (parent != null) { g.transform.SetParent(parent.transform); }
         if (tag != null) { g.tag = tag; }
+        return g;
+    }
+
+    /// <summary>The button on g (added where g has none) calls that method of target when pressed.</summary>
+    public static GameObject Press(GameObject g, Component target, string method, params object[] args)
+    {
+        Button b = g.GetComponent<Button>();
+        if (b == null) { b = g.AddComponent<Button>(); }
+        OnClick.Wire(b, target, method, args);
         return g;
     }
 

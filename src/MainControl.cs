@@ -34,8 +34,8 @@ public class MainControl : MonoBehaviour
     public GameObject Pet;
     public Achievement Achieve;
     /// <summary>
-    /// While false, OnApplicationQuit cancels every quit. Start resets it to false, so the app can
-    /// only close after some later assignment sets it true.
+    /// While false, OnApplicationQuit cancels every quit. Start resets it to false, and the Quit
+    /// panel's QuitGame sets it true.
     /// </summary>
     public bool AllowQuiting;
     public GameObject Quit;
@@ -61,6 +61,19 @@ public class MainControl : MonoBehaviour
             Application.CancelQuit();
             Quit.SetActive(true);
         }
+    }
+
+    /// <summary>
+    /// The Quit panel's buttons: CloseQuit goes back to the game, QuitGame lets the app close.
+    /// </summary>
+    public void CloseQuit()
+    {
+        Quit.SetActive(false);
+    }
+    public void QuitGame()
+    {
+        AllowQuiting = true;
+        Application.Quit();
     }
 
     /// <summary>

@@ -21,7 +21,6 @@ public static class Play
         Directory.CreateDirectory(Save);
         Engine.Reset(AppDomain.CurrentDomain.BaseDirectory, Save, 1);
         Scene.Build();
-        Commands.Quitting = false;
         Commands.Show(null);
     }
 

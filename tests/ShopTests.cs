@@ -146,8 +146,11 @@ public class ShopTests
     public void DragWorkerToAnotherStation()
     {
         Start(1000);
-        Play.Buy(1, 2);
+        Play.Buy(1);
         PutGwenToWork();
+        // The bench is built after Gwen stands at the forge: a press on her still picks her, who
+        // stands in front of her station.
+        Play.Buy(2);
         Assert.Equal("2", U.ShopItem[0][7]);
         Play.Do("call UI_shop MoveStuff");
         Vector3 from = Station(1).stuff.transform.position, to = Station(2).LP.transform.position;
@@ -157,9 +160,13 @@ public class ShopTests
         Assert.True(Station(1).stuff == null);
         Assert.Equal(2, Station(2).StuffID);
         from = Station(2).stuff.transform.position;
+        Play.Do("drag " + from.x + " " + from.y + " " + Station(1).LP.transform.position.x + " " + (to.y + 50));
+        Assert.Equal("2", U.ShopItem[0][7]);
+        Assert.False(Scene.UIs.Craft_UI.activeSelf);
+        from = Station(1).stuff.transform.position;
         Play.Do("drag " + from.x + " " + from.y + " 700 " + (to.y + 50));
-        Assert.Equal("2", U.ShopItem[0][8]);
-        Assert.Equal(from, Station(2).stuff.transform.position);
+        Assert.Equal("2", U.ShopItem[0][7]);
+        Assert.Equal(from, Station(1).stuff.transform.position);
         Assert.Empty(Engine.Errors);
     }
 
@@ -184,6 +191,19 @@ public class ShopTests
         Assert.True(int.Parse(U.Stuff[2][6]) > 0 || int.Parse(U.Stuff[2][5]) > dex);
         Assert.Contains(Play.Do("show"), l => l.EndsWith("Short Bow"));
         Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void AClosedPanelsButtonsCantBePressed()
+    {
+        Start(1000);
+        Play.Buy(2, 5);
+        PutGwenToWork();
+        PickShortBow();
+        Play.Do("call CraftUIControl close");
+        Assert.Contains("! CraftUIControl PutThingIntoCraftList can't be pressed now", Play.Do("call CraftUIControl PutThingIntoCraftList"));
+        Assert.Equal(1000 - 200 - 100, U.money);
+        Assert.Equal("0", U.CraftList[0][2 * 4]);
     }
 
     [Fact]
@@ -297,7 +317,6 @@ public class ShopTests
         Play.Do("call UI_StuffDetail Reset");
         Assert.True(detail.Inputf.interactable);
         Play.Do("type UI_StuffDetail Inputf Mira");
-        Play.Do("call UI_StuffDetail ChangeName");
         Assert.Equal("Mira", U.Stuff[2][0]);
         Play.Do("call UI_StuffDetail NextStuff");
         Assert.Equal(0, detail.stuffID);
@@ -369,7 +388,7 @@ public class ShopTests
         Play.Do("call ShopUpgradeUI SetActive true");
         Play.Do("call ShopUpgradeUI Reset");
         Transform list = Engine.Find<Shop_item_purchase>().Single().transform;
-        Play.Do("scroll -1");
+        Assert.Contains("UI/ShopUpgradeUI/Shop_item_purchase: scrolled to 14%", Play.Do("scroll -1"));
         float y = list.position.y;
         Assert.True(y > 106);
         Play.Do("drag 0 " + y + " 0 " + (y - 40));

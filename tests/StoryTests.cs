@@ -259,10 +259,6 @@ public class StoryTests
         Assert.False(popup.GetBool("Show"));
         Play.Do("call MainControl UnlockAchievement 123");
         Assert.False(popup.GetBool("Show"));
-        Play.Do("call AchievementPrefab#41 Reset 41");
-        Assert.Contains("UI/Achievement_list/Achievement42/Finished: 0/1000", Play.Do("call AchievementPrefab#42 Reset 42"));
-        AchievementPrefab[] rows = Engine.Find<AchievementPrefab>().Skip(41).Take(2).ToArray();
-        Assert.Equal(new[] { "Done", "0/1000" }, rows.Select(r => r.Finished.text));
         // A popup queued while another is shown still stays its full three seconds.
         Play.Do("call MainControl UnlockAchievement 30");
         Play.Do("wait 2");
@@ -363,8 +359,39 @@ public class StoryTests
     {
         Play.New();
         Assert.Contains("UI/Quit/Text: Quit the game?", Play.Do("quit"));
-        Assert.False(Commands.Quitting);
+        Assert.False(Engine.HasQuit);
         Assert.True(Scene.MC.Quit.activeSelf);
+        Play.Do("call MainControl CloseQuit");
+        Assert.False(Scene.MC.Quit.activeSelf);
+        Assert.Contains("! MainControl QuitGame can't be pressed now", Play.Do("call MainControl QuitGame"));
+        Play.Do("wait 1");
+        Play.Do("quit");
+        Play.Do("call MainControl QuitGame");
+        Assert.True(Engine.HasQuit);
+    }
+
+    [Fact]
+    public void AchievementListShowsProgressAndUnlocks()
+    {
+        Play.New();
+        List<string> shown = Play.Do("call AchievementList SetActive true");
+        Assert.Contains("UI/Achievement_list/Achievement41/achname: Craftsman II", shown);
+        Assert.Contains("UI/Achievement_list/Achievement41/Finished: 0/100", shown);
+        Play.Do("call AchievementList SetActive false");
+        Play.Do("call MainControl UnlockAchievement 41");
+        Assert.Contains("UI/Achievement_list/Achievement41/Finished: Done", Play.Do("call AchievementList SetActive true"));
+    }
+
+    [Fact]
+    public void ButtonsClickAndTabsSwitch()
+    {
+        Play.New();
+        Play.Do("call ShopUpgradeUI SetActive true");
+        Play.Do("call ShopUpgradeUI SetTab 2");
+        Assert.True(Scene.AC.ASs[1].isPlaying);
+        Assert.False(Scene.AC.ASs[0].isPlaying);
+        Play.Do("call ShopUpgradeUI close");
+        Assert.True(Scene.AC.ASs[0].isPlaying);
     }
 
     [Fact]

@@ -11,6 +11,7 @@ namespace UnityEngine
         public static string persistentDataPath { get; internal set; } = Directory.GetCurrentDirectory();
 
         public static void CancelQuit() { Engine.quitCancelled = true; }
+        public static void Quit() { Engine.Quit(); }
         public static void OpenURL(string url) { Debug.Log("OpenURL: " + url); }
     }
 

@@ -19,6 +19,9 @@ namespace UnityEngine
 
         public static List<Exception> Errors { get; } = new List<Exception>();
 
+        // Set once a quit went through: the program ends.
+        public static bool HasQuit { get; private set; }
+
         public static List<GameObject> Objects
         {
             get { return objects.FindAll(o => !o.destroyed); }
@@ -42,6 +45,7 @@ namespace UnityEngine
             loading = false;
             frameCount = 0;
             quitCancelled = false;
+            HasQuit = false;
             Time.Reset();
             Input.Reset();
             Physics2D.Reset();
@@ -78,12 +82,12 @@ namespace UnityEngine
             Input.EndFrame();
         }
 
-        public static bool Quit()
+        public static void Quit()
         {
             quitCancelled = false;
             foreach (var mb in Find<MonoBehaviour>())
                 if (mb.awoken && mb.gameObject.activeInHierarchy) Call(mb, "OnApplicationQuit");
-            return !quitCancelled;
+            if (!quitCancelled) HasQuit = true;
         }
 
         // ---- internals used by the other stand-in classes ----

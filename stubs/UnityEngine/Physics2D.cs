@@ -66,17 +66,19 @@ namespace UnityEngine
             return new RaycastHit2D { collider = ColliderAt(ray.origin) };
         }
 
-        // The topmost (last created) active, enabled collider holding the point.
+        // The active, enabled collider holding the point that is nearest the camera (lowest z); of
+        // those at the same depth, the last created.
         internal static Collider2D ColliderAt(Vector2 point)
         {
             var objects = Engine.Objects;
+            Collider2D hit = null;
             for (int i = objects.Count - 1; i >= 0; i--)
             {
                 if (!objects[i].activeInHierarchy) continue;
                 foreach (var c in objects[i].components)
-                    if (c is Collider2D col && col.enabled && col.Contains(point)) return col;
+                    if (c is Collider2D col && col.enabled && col.Contains(point) && (hit == null || col.transform.position.z < hit.transform.position.z)) hit = col;
             }
-            return null;
+            return hit;
         }
 
         // Sends OnCollisionStay2D for every overlapping pair each frame, and OnCollisionExit2D once a pair stops.
