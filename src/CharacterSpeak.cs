@@ -38,7 +38,8 @@ public class CharacterSpeak : MonoBehaviour
     }
 	public void Speak(string line, float Speed, bool SelfDestroy)
 	{
-		// One bubble per character, so a new line replaces the old bubble.
+		// One bubble per character, so a new line replaces the old bubble and its typing.
+		StopAllCoroutines ();
 		if(g!=null)
 		{
 			Destroy (g);
@@ -188,6 +189,7 @@ public class CharacterSpeak : MonoBehaviour
 		AF.MC.PlayAudio (t.GetComponent<AudioSource> ());
 		t = g.GetComponent<LineLocator>().Text.GetComponent<Text> ();
 		t.text = null;
+		count = 0;
 
 		// Each '@'-separated segment is parsed with fresh tag state, so a colour tag does not
 		// carry across an '@'.
@@ -285,6 +287,11 @@ public class CharacterSpeak : MonoBehaviour
 		// The trailing space counts like a letter, so it can also trigger a line break.
 		TextAdd (" ");
 		g.transform.FindChild ("End").gameObject.SetActive(true);
+		// A self-destroying bubble still goes after four times speed.
+		if (selfDestroy) 
+		{
+			Destroy (g, speed * 4);
+		}
 		speakover = true;
 	}
 	public void DestroySpeek()

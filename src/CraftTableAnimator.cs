@@ -84,8 +84,9 @@ public class CraftTableAnimator : MonoBehaviour
                 yield return new WaitForSeconds(1.5f);
             }
         }
-        // Starting a fresh coroutine makes the sequence repeat until close. With all three slots
-        // filled, a pass lasts 3 × 10 s = 30 s.
+        // Starting a fresh coroutine, a frame later, makes the sequence repeat until close. With
+        // all three slots filled, a pass lasts 3 × 10 s = 30 s.
+        yield return null;
         StartCoroutine(work());
     }
 }

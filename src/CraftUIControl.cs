@@ -658,6 +658,11 @@ public class CraftUIControl : MonoBehaviour
     
 	public void TakeThingsFromCraftList(int gearID, int MyID)
 	{
+		int StorageIndex = AF.User.Storage.Count;
+		int TrueMaxStorage = AF.User.storage;
+		// When Storage is full, a queued storage item stays in the queue.
+		if(ItemCode == 3 && StorageIndex >= TrueMaxStorage)//If the storage is full -> Get Out
+			return;
 		int FinalCraftIndex = 0;
 		// Searches rows 9 down to 0 for the last filled slot. If every row is empty,
 		// FinalCraftIndex stays 0.
@@ -684,11 +689,6 @@ public class CraftUIControl : MonoBehaviour
         //-----拿掉後將材料直接還給User-----
 		if(ItemCode == 3)
 		{
-			int StorageIndex = AF.User.Storage.Count;
-			int TrueMaxStorage = AF.User.storage;
-			// When Storage is full, the method returns with no refund and nothing put back.
-			if(StorageIndex >= TrueMaxStorage)//If the storage is full -> Get Out
-				return;
 			for(int i = 0; i <= 1; i++)
 			{
 				try{

@@ -24,8 +24,7 @@ public class DisplaySkills : MonoBehaviour,IBeginDragHandler, IDragHandler, IEnd
 	/// </summary>
 	bool Scrollable;
 	/// <summary>
-	/// Pointer y recorded when a drag starts; it is not updated during the drag, so each OnDrag
-	/// applies the whole distance from the press point.
+	/// Pointer y of the last drag event, so each OnDrag applies only the distance since then.
 	/// </summary>
 	float DragFromY;
 
@@ -65,9 +64,10 @@ public class DisplaySkills : MonoBehaviour,IBeginDragHandler, IDragHandler, IEnd
 	}
 	public void OnDrag(PointerEventData eventData){
 		
-		// Dragging down from the start point gives a positive difference and lowers the scrollbar
-		// value; the distance is divided by the scrollable extent and then by 20.
-		Scrollbar.GetComponent<Scrollbar> ().value -= (DragFromY - eventData.position.y)/(gameObject.GetComponent<RectTransform>().sizeDelta.y-245)/20;
+		// Dragging down gives a positive difference and lowers the scrollbar value; the distance is
+		// divided by the scrollable extent, so the panel follows the pointer.
+		Scrollbar.GetComponent<Scrollbar> ().value -= (DragFromY - eventData.position.y)/(gameObject.GetComponent<RectTransform>().sizeDelta.y-245);
+		DragFromY = eventData.position.y;
 		
 	}
 
@@ -311,7 +311,9 @@ public class DisplaySkills : MonoBehaviour,IBeginDragHandler, IDragHandler, IEnd
 			gameObject.GetComponent<RectTransform> ().sizeDelta = new Vector2 (gameObject.GetComponent<RectTransform> ().sizeDelta.x,gameObject.GetComponent<RectTransform>().sizeDelta.y*(count));
 		}
 
-		// The first button is selected so its details show right away.
-		Buttons[0].GetComponent<DisplaySkillButton>().Click();
+		// The first button, if any, is selected so its details show right away.
+		if (Buttons.Count > 0) {
+			Buttons[0].GetComponent<DisplaySkillButton>().Click();
+		}
 	}
 }

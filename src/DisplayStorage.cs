@@ -67,9 +67,10 @@ public class DisplayStorage : MonoBehaviour,IBeginDragHandler, IDragHandler, IEn
 	}
 	public void OnDrag(PointerEventData eventData){
 		
-		// The total distance since the press is divided by the scrollable extent and by 20, then
-		// subtracted from the scrollbar value.
-		Scrollbar.GetComponent<Scrollbar> ().value -= (DragFromY - eventData.position.y)/(gameObject.GetComponent<RectTransform>().sizeDelta.y-284)/20;
+		// The distance since the last drag event is divided by the scrollable extent, then
+		// subtracted from the scrollbar value, so the panel follows the pointer.
+		Scrollbar.GetComponent<Scrollbar> ().value -= (DragFromY - eventData.position.y)/(gameObject.GetComponent<RectTransform>().sizeDelta.y-284);
+		DragFromY = eventData.position.y;
 		
 	}
 
@@ -257,8 +258,9 @@ public class DisplayStorage : MonoBehaviour,IBeginDragHandler, IDragHandler, IEn
 
 
 
-		// Only a row count above 6 turns on scrolling here; a partial seventh row does not.
-		if (count > 6) {
+		// Scrolling turns on once the rows pass the visible 284: from an eighth row, even a
+		// partly filled one.
+		if ((count > 7) || ((count == 7) && (j != 0))) {
 			Scrollbar.SetActive (true);
 			Scrollable = true;
 		} else {

@@ -66,10 +66,10 @@ public class Shop_Boss_skills : MonoBehaviour, IBeginDragHandler, IDragHandler, 
     public void OnDrag(PointerEventData eventData)
     {
         Scrollbar sb = Scrollbar.GetComponent<Scrollbar>();
-        // The offset is measured from where the drag began, so each OnDrag call applies the whole
-        // distance dragged so far. With height 645, dragging 80 px upward adds 80/400/20 = 0.01
-        // per call.
-        sb.value -= ((DragFromY - eventData.position.y) / (this.gameObject.GetComponent<RectTransform>().sizeDelta.y - 245) / 20);
+        // The offset is measured from the last drag event. With height 645, dragging 80 px upward
+        // adds 80/400 = 0.2.
+        sb.value -= ((DragFromY - eventData.position.y) / (this.gameObject.GetComponent<RectTransform>().sizeDelta.y - 245));
+        DragFromY = eventData.position.y;
 
 
     }
@@ -165,6 +165,10 @@ public class Shop_Boss_skills : MonoBehaviour, IBeginDragHandler, IDragHandler, 
             Skill_detail[5].text = AF.Sys.ReadString("Skill_boss", "detail" + AF.Lang[AF.LanguageSetting], 20);
             Price[5].text = AF.Sys.ReadInt("Skill_boss", "price", 20).ToString();
             Price[5].transform.parent.GetComponent<Button>().interactable = true;
+        }
+        if (AF.User.tutorial < 50)
+        {
+            Price[5].transform.parent.GetComponent<Button>().interactable = false;
         }
 
         Available2 = true;

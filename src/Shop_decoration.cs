@@ -51,9 +51,9 @@ public class Shop_decoration : MonoBehaviour, IBeginDragHandler, IDragHandler, I
     public void OnDrag(PointerEventData eventData)
     {
         Scrollbar sb = Scrollbar.GetComponent<Scrollbar>();
-        // The drag offset is taken from the drag's start point, so each call applies the full
-        // distance dragged so far.
-        sb.value -= ((DragFromY - eventData.position.y) / (this.gameObject.GetComponent<RectTransform>().sizeDelta.y - 245) / 20);
+        // The drag offset is taken from the last drag event, so the list follows the pointer.
+        sb.value -= ((DragFromY - eventData.position.y) / (this.gameObject.GetComponent<RectTransform>().sizeDelta.y - 245));
+        DragFromY = eventData.position.y;
 
 
     }

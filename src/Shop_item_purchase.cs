@@ -66,9 +66,9 @@ public class Shop_item_purchase : MonoBehaviour, IBeginDragHandler, IDragHandler
     public void OnDrag(PointerEventData eventData)
     {
         Scrollbar sb = Scrollbar.GetComponent<Scrollbar>();
-        // The offset is measured from the drag's start, so each call applies the whole distance
-        // dragged so far.
-        sb.value -= ((DragFromY - eventData.position.y) / (this.gameObject.GetComponent<RectTransform>().sizeDelta.y - 245) / 20);
+        // The offset is measured from the last drag event, so the list follows the pointer.
+        sb.value -= ((DragFromY - eventData.position.y) / (this.gameObject.GetComponent<RectTransform>().sizeDelta.y - 245));
+        DragFromY = eventData.position.y;
 
 
     }

@@ -264,12 +264,12 @@ public class UI_Skill : MonoBehaviour
         {
             skillName.text = AF.Sys.ReadString("Skill", "name" + AF.Lang[AF.LanguageSetting], skillID);
             // Finds the SkillCode range that holds the ID and labels the skill with string 12 + i;
-            // range 4 is skipped, leaving the previous skillCode text in place.
+            // range 4 takes string 346, as the gear details do.
             for (int i = 0; i < 5; i++)
             {
                 if (skillID >= AF.SkillCode[i] && skillID < AF.SkillCode[i + 1])
                 {
-                    if (i == 4) continue;
+                    if (i == 4) { skillCode.text = AF.MC.GetString(346); continue; }
                     skillCode.text = AF.MC.GetString(12 + i);
                 }
             }

@@ -100,6 +100,7 @@ public class UI_StuffDetail : MonoBehaviour
         }
 
         ElementDetail.SetActive(false);
+        button_text.text = AF.MC.GetString(22);
         Inputf.transform.FindChild("Placeholder").GetComponent<Text>().text = AF.User.Stuff[stuffID][0];
         Inputf.text = AF.User.Stuff[stuffID][0];
         stuff_dis.sprite = AF.item.Character[stuffID];
@@ -312,10 +313,10 @@ public class UI_StuffDetail : MonoBehaviour
     }
     public void NextStuff()
     {
-        // Scans forward for the next non-null member. At the last index without a match, i is set
-        // to -1, which the loop increment turns into 0, so the search wraps to the start: with
-        // members at 0 and 3 and stuffID 3, it lands on 0.
-        for (int i = stuffID + 1; i < AF.User.Stuff.Length; i++)
+        // Scans forward for the next non-null member. From the last index it starts at 0, and at
+        // the last index without a match, i is set to -1, which the loop increment turns into 0,
+        // so the search wraps to the start: with members at 0 and 3 and stuffID 3, it lands on 0.
+        for (int i = (stuffID + 1) % AF.User.Stuff.Length; i < AF.User.Stuff.Length; i++)
         {
             if (AF.User.Stuff[i] != null)
             {
@@ -331,9 +332,10 @@ public class UI_StuffDetail : MonoBehaviour
     }
     public void LastStuff()
     {
-        // Mirrors NextStuff in reverse: at index 0, i becomes Length, which the decrement turns
-        // into the last index, so the search wraps to the end.
-        for (int i = stuffID - 1; i >= 0; i--)
+        // Mirrors NextStuff in reverse: from index 0 it starts at the last index, and at index 0
+        // i becomes Length, which the decrement turns into the last index, so the search wraps to
+        // the end.
+        for (int i = (stuffID + AF.User.Stuff.Length - 1) % AF.User.Stuff.Length; i >= 0; i--)
         {
             if (AF.User.Stuff[i] != null)
             {

@@ -260,6 +260,13 @@ public class ShopTests
             Play.Do("call DisplayAvailableGear Click 0");
             Play.Do("call CraftUIControl PutThingIntoCraftList");
         }
+        // With the storage full, a queued storage item stays queued.
+        string queued = U.CraftList[1][3 * 4];
+        while (U.Storage.Count < U.storage) { U.Storage.Add(Play.Stored(401)); }
+        Play.Do("call CraftingGearOnclick#0 Onclick");
+        Assert.Equal(queued, U.CraftList[1][3 * 4]);
+        Assert.NotNull(U.Temp[int.Parse(queued)]);
+        U.Storage.Clear();
         ice = U.Material[777];
         int copper = U.Material[772];
         Play.Do("call CraftingGearOnclick#0 Onclick");
@@ -322,6 +329,14 @@ public class ShopTests
         Assert.Equal(0, detail.stuffID);
         Play.Do("call UI_StuffDetail ElementDetailDisplay");
         Assert.True(detail.ElementDetail.activeSelf);
+        // Last and Next wrap at both ends of the members; switching closes the table and its label.
+        U.Stuff[57] = new List<string>(U.Stuff[2]);
+        Play.Do("call UI_StuffDetail LastStuff");
+        Assert.Equal(57, detail.stuffID);
+        Assert.False(detail.ElementDetail.activeSelf);
+        Assert.Equal(AF.MC.GetString(22), detail.button_text.text);
+        Play.Do("call UI_StuffDetail NextStuff");
+        Assert.Equal(0, detail.stuffID);
         Assert.Empty(Engine.Errors);
     }
 
@@ -392,7 +407,7 @@ public class ShopTests
         float y = list.position.y;
         Assert.True(y > 106);
         Play.Do("drag 0 " + y + " 0 " + (y - 40));
-        Assert.True(list.position.y < y);
+        Assert.Equal(y - 40, list.position.y, 3);
         Play.Do("call ShopUpgradeUI SetTab 1");
         Play.Do("scroll -1");
         Assert.True(Engine.Find<Shop_Boss_skills>().Single().transform.position.y > 106);
@@ -405,7 +420,11 @@ public class ShopTests
         for (int i = 0; i < 60; i++) { U.Storage.Add(Play.Stored(401)); }
         Play.Do("call ChestOnclick OnMouseDown");
         Play.Do("scroll -1");
-        Assert.True(Engine.Find<DisplayStorage>().Single().transform.position.y > 131);
+        Transform storage = Engine.Find<DisplayStorage>().Single().transform;
+        y = storage.position.y;
+        Assert.True(y > 131);
+        Play.Do("drag " + storage.position.x + " " + y + " " + storage.position.x + " " + (y - 20));
+        Assert.Equal(y - 20, storage.position.y, 3);
         Assert.Empty(Engine.Errors);
     }
 }

@@ -404,9 +404,16 @@ public class StoryTests
         for (int i = 0; i < 20 && AF.EC.Onevent; i++) { Play.Do("wait 2"); }
         Play.Do("call VoiceControl Click");
         Play.Do("wait 1.5");
-        Assert.Contains(boss.t.text, new[] { "Time to get to work.", "Business is good today!", "I could use a break." });
+        string[] words = { "Time to get to work.", "Business is good today!", "I could use a break." };
+        Assert.Contains(boss.t.text, words);
         Play.Do("wait 2");
         Assert.True(boss.g == null);
+        // A click while a line is still typing starts the new line alone.
+        Play.Do("call VoiceControl Click");
+        Play.Do("wait 0.2");
+        Play.Do("call VoiceControl Click");
+        Play.Do("wait 1.5");
+        Assert.Contains(boss.t.text, words);
         Assert.Empty(Engine.Errors);
     }
 

@@ -11,6 +11,7 @@ namespace UnityEngine
         static readonly List<GameObject> objects = new List<GameObject>();
         static readonly List<Component> components = new List<Component>();
         static readonly List<Object> pendingDestroy = new List<Object>();
+        static readonly List<KeyValuePair<Object, double>> timedDestroy = new List<KeyValuePair<Object, double>>();
         static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
         internal static bool loading;
         internal static int frameCount;
@@ -40,6 +41,7 @@ namespace UnityEngine
             objects.Clear();
             components.Clear();
             pendingDestroy.Clear();
+            timedDestroy.Clear();
             Coroutines.running.Clear();
             Errors.Clear();
             loading = false;
@@ -78,6 +80,7 @@ namespace UnityEngine
             Pointer.Dispatch();
             Physics2D.Dispatch();
             Coroutines.Resume();
+            foreach (var d in timedDestroy.FindAll(d => d.Value <= Time.now)) { timedDestroy.Remove(d); QueueDestroy(d.Key); }
             DestroyPending();
             Input.EndFrame();
         }
@@ -135,6 +138,12 @@ namespace UnityEngine
         {
             if (ReferenceEquals(obj, null) || obj.destroyed || pendingDestroy.Contains(obj)) return;
             pendingDestroy.Add(obj);
+        }
+
+        // Destroy(obj, t): the object goes at the end of the first frame t seconds of game time later.
+        internal static void QueueDestroy(Object obj, float t)
+        {
+            timedDestroy.Add(new KeyValuePair<Object, double>(obj, Time.now + t));
         }
 
         static void DestroyPending()

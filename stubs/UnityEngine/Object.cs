@@ -31,6 +31,7 @@ namespace UnityEngine
         public override string ToString() { return name + " (" + GetType().Name + ")"; }
 
         public static void Destroy(Object obj) { Engine.QueueDestroy(obj); }
+        public static void Destroy(Object obj, float t) { Engine.QueueDestroy(obj, t); }
 
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
         {
