@@ -166,10 +166,6 @@ public class Shop_Boss_skills : MonoBehaviour, IBeginDragHandler, IDragHandler, 
             Price[5].text = AF.Sys.ReadInt("Skill_boss", "price", 20).ToString();
             Price[5].transform.parent.GetComponent<Button>().interactable = true;
         }
-        if (AF.User.tutorial < 50)
-        {
-            Price[5].transform.parent.GetComponent<Button>().interactable = false;
-        }
 
         Available2 = true;
 
@@ -200,6 +196,7 @@ public class Shop_Boss_skills : MonoBehaviour, IBeginDragHandler, IDragHandler, 
 
         if (AF.User.tutorial < 50)
         {
+            Price[5].transform.parent.GetComponent<Button>().interactable = false;
             Price[6].transform.parent.GetComponent<Button>().interactable = false;
         }
 
