@@ -79,7 +79,7 @@ public partial class AdvantureControl : MonoBehaviour {
 		if (AttackOrder) {
 			yield return StartCoroutine (FightAct (true, skillStuff, false));
 			//反射の呪いが発生した場合に発動するチェック（反射魔法ではありません）
-			if (Mystuff.HP <= 0 && Mystuff.skills.Contains (269)) {
+			if (Mystuff.HP <= 0 && Mystuff.skills.Contains ((int)AF.SkillList.autorevive)) {
 				yield return StartCoroutine (CheckSkill269 (Mystuff, Stuff));
 			}
 			//非常のコインが発動しMyStuffが死んだ場合はFailedに飛ばされない
@@ -88,7 +88,7 @@ public partial class AdvantureControl : MonoBehaviour {
 				yield break;
 			}
 			//反射の呪いが発生した場合に発動するチェック（反射魔法ではありません）
-			if (Myenemy.HP <= 0 && Myenemy.skills.Contains (269)) {
+			if (Myenemy.HP <= 0 && Myenemy.skills.Contains ((int)AF.SkillList.autorevive)) {
 				yield return StartCoroutine (CheckSkill269 (Myenemy, GOs [position]));
 			}
 			if (Myenemy.HP <= 0) {
@@ -102,7 +102,7 @@ public partial class AdvantureControl : MonoBehaviour {
 			}
 			yield return StartCoroutine (FightAct (false, skillEnemy,false));
 			//反射の呪いが発生した場合に発動するチェック（反射魔法ではありません）
-			if (Mystuff.HP <= 0 && Mystuff.skills.Contains (269)) {
+			if (Mystuff.HP <= 0 && Mystuff.skills.Contains ((int)AF.SkillList.autorevive)) {
 				yield return StartCoroutine (CheckSkill269 (Mystuff, Stuff));
 			}
 			//非常のコインが発動しMyStuffが死んだ場合はFailedに飛ばされない
@@ -111,7 +111,7 @@ public partial class AdvantureControl : MonoBehaviour {
 				yield break;
 			}
 			//反射の呪いが発生した場合に発動するチェック（反射魔法ではありません）
-			if (Myenemy.HP <= 0 && Myenemy.skills.Contains (269)) {
+			if (Myenemy.HP <= 0 && Myenemy.skills.Contains ((int)AF.SkillList.autorevive)) {
 				yield return StartCoroutine (CheckSkill269 (Myenemy, GOs [position]));
 			}
 			if (Myenemy.HP <= 0) {
@@ -124,7 +124,7 @@ public partial class AdvantureControl : MonoBehaviour {
 		} else {
 			yield return StartCoroutine (FightAct (false, skillEnemy,false));
 			//反射の呪いが発生した場合に発動するチェック（反射魔法ではありません）
-			if (Mystuff.HP <= 0 && Mystuff.skills.Contains (269)) {
+			if (Mystuff.HP <= 0 && Mystuff.skills.Contains ((int)AF.SkillList.autorevive)) {
 				yield return StartCoroutine (CheckSkill269 (Mystuff, Stuff));
 			}
 			//非常のコインが発動しMyStuffが死んだ場合はFailedに飛ばされない
@@ -133,7 +133,7 @@ public partial class AdvantureControl : MonoBehaviour {
 				yield break;
 			}
 			//反射の呪いが発生した場合に発動するチェック（反射魔法ではありません）
-			if (Myenemy.HP <= 0 && Myenemy.skills.Contains (269)) {
+			if (Myenemy.HP <= 0 && Myenemy.skills.Contains ((int)AF.SkillList.autorevive)) {
 				yield return StartCoroutine (CheckSkill269 (Myenemy,GOs[position]));
 			}
 			if (Myenemy.HP <= 0) {
@@ -145,7 +145,7 @@ public partial class AdvantureControl : MonoBehaviour {
 			}
 			yield return StartCoroutine (FightAct (true, skillStuff,false));
 			//反射の呪いが発生した場合に発動するチェック（反射魔法ではありません）
-			if (Mystuff.HP <= 0 && Mystuff.skills.Contains (269)) {
+			if (Mystuff.HP <= 0 && Mystuff.skills.Contains ((int)AF.SkillList.autorevive)) {
 				yield return StartCoroutine (CheckSkill269 (Mystuff, Stuff));
 			}
 			//非常のコインが発動しMyStuffが死んだ場合はFailedに飛ばされない
@@ -154,7 +154,7 @@ public partial class AdvantureControl : MonoBehaviour {
 				yield break;
 			}
 			//反射の呪いが発生した場合に発動するチェック（反射魔法ではありません）
-			if (Myenemy.HP <= 0 && Myenemy.skills.Contains (269)) {
+			if (Myenemy.HP <= 0 && Myenemy.skills.Contains ((int)AF.SkillList.autorevive)) {
 				yield return StartCoroutine (CheckSkill269 (Myenemy, GOs [position]));
 			}
 			if (Myenemy.HP <= 0) {
@@ -285,14 +285,14 @@ public partial class AdvantureControl : MonoBehaviour {
 				// left-hand hit, the right hand does not strike.
 				if (i0 == 0 && i1 == 1 && i == i0) {	//まだ左手攻撃の場合
 					//Enemyやられたら直ちに処理を終了する
-					if (Mystuff.HP <= 0 && Mystuff.skills.Contains (269)) {
+					if (Mystuff.HP <= 0 && Mystuff.skills.Contains ((int)AF.SkillList.autorevive)) {
 						yield return StartCoroutine (CheckSkill269 (Mystuff, Stuff));
 					}
 					if (Mystuff.HP <= 0) {
 						yield break;
 					}
 					//反射の呪いが発生した場合に発動するチェック（反射魔法ではありません）
-					if (Myenemy.HP <= 0 && Myenemy.skills.Contains (269)) {
+					if (Myenemy.HP <= 0 && Myenemy.skills.Contains ((int)AF.SkillList.autorevive)) {
 						yield return StartCoroutine (CheckSkill269 (Myenemy,GOs[position]));
 					}
 					if (Myenemy.HP <= 0) {
@@ -686,14 +686,14 @@ public partial class AdvantureControl : MonoBehaviour {
 		MagicSkillsAnimatorEnd (IsStuff, 1f);
 
 		//攻撃対象が死んでた時の処理
-		if (Mystuff.HP <= 0 && Mystuff.skills.Contains (269)) {
+		if (Mystuff.HP <= 0 && Mystuff.skills.Contains ((int)AF.SkillList.autorevive)) {
 			yield return StartCoroutine (CheckSkill269 (Mystuff, Stuff));
 		}
 		if (Mystuff.HP <= 0) {
 			yield break;
 		}
 		//反射の呪いが発生した場合に発動するチェック（反射魔法ではありません）
-		if (Myenemy.HP <= 0 && Myenemy.skills.Contains (269)) {
+		if (Myenemy.HP <= 0 && Myenemy.skills.Contains ((int)AF.SkillList.autorevive)) {
 			yield return StartCoroutine (CheckSkill269 (Myenemy,GOs[position]));
 		}
 		if (Myenemy.HP <= 0) {
